@@ -330,7 +330,7 @@ public class AI_单位行为_旗帜僵尸 : MonoBehaviour
                     if (搜索集[i]) Send传递参数.状态附加响应(搜索集[i], "旗帜僵尸加速", 1.5f);
                 }
             }
-            else激励冷却 += Time.deltaTime * Find.DT游戏主属性().GameSpeed;
+            else 激励冷却 += Time.deltaTime * Find.DT游戏主属性().GameSpeed;
         }
     }
 
