@@ -132,5 +132,5 @@ public class UnityPlayer
         }
     }
 
-    static bool InUnit(Transform t) => t != null && (t.GetComponent<Data_主属性_单位>() || t.GetComponent<Data_主属性_子弹>() || InUnit(t.parent));
+    static bool InUnit(Transform t) => t != null && (t.GetComponent<Data_主属性_单位>() || t.GetComponent<Data_主属性_子弹>() || t.GetComponent<UI_卡牌放置>() || InUnit(t.parent));
 }

@@ -129,7 +129,7 @@ public class AI_单位行为_阳光豆芽 : MonoBehaviour
                         data1.X速度 = UnityEngine.Random.Range(-3, 3);
                         // Decay is twice the speed, so the drift stops after half a second if
                         // applied linearly.
-                        data1.X速度衰减 = data1.X速度 * 2f;
+                        data1.X速度衰减 = Mathf.Abs(data1.X速度) * 2f;
                     }
                 }
                 break;

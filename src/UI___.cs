@@ -53,7 +53,7 @@ public class UI_阳光 : MonoBehaviour
             // The sun only moves and slows down while it is above its floor.
             if (transform.position.y > Y底线)
             {
-                transform.Translate(new Vector2(X速度, Y速度) * Time.deltaTime * Find.DT游戏主属性().GameSpeed);
+                transform.Translate(new Vector2(X速度, Y速度) * Time.deltaTime * Find.DT游戏主属性().GameSpeed, Space.World);
                 if (X速度衰减 > 0)
                 {
                     if (X速度 > 0)

@@ -109,7 +109,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>The scene is built at the end of this frame; what is not kept by DontDestroyOnLoad goes.</summary>
+        /// <summary>The scene is built before the next frame runs; what is not kept by DontDestroyOnLoad goes.</summary>
         public static void LoadScene(string sceneName) => Runtime.Current.RequestLoad(sceneName);
     }
 }

@@ -52,6 +52,13 @@ namespace UnityEngine
         public void Frame()
         {
             Current = this;
+            // A scene asked for in the last frame, or by a click between frames, is built before this frame runs.
+            if (sceneToLoad != null)
+            {
+                string scene = sceneToLoad;
+                sceneToLoad = null;
+                Load(scene);
+            }
             FrameStarted?.Invoke();
             GameObject[] frame = Live().ToArray();
             foreach (MonoBehaviour mb in Behaviours(frame))
@@ -75,12 +82,6 @@ namespace UnityEngine
             {
                 doomed.Remove(d);
                 Kill(d.obj);
-            }
-            if (sceneToLoad != null)
-            {
-                string scene = sceneToLoad;
-                sceneToLoad = null;
-                Load(scene);
             }
             time += deltaTime;
         }
