@@ -269,7 +269,7 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == engine))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == engine))
                         yield return f;
         }
 
@@ -300,7 +300,7 @@ namespace UnityEngine
                     return Delegate.Combine(d.GetInvocationList()
                         .Select(i => i.Target is Object && map.TryGetValue(i.Target, out object target) ? Delegate.CreateDelegate(d.GetType(), target, i.Method) : i).ToArray());
             }
-            if (!value.GetType().IsSerializable) return value;
+            if ((value.GetType().Attributes & TypeAttributes.Serializable) == 0) return value;
             object copy = Activator.CreateInstance(value.GetType(), true);
             map[value] = copy;
             CopyFields(value, copy, map);
