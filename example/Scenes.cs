@@ -125,18 +125,6 @@ public static class Scenes
         天降阳光.阳光 = Prefabs.All["阳光"];
         天降阳光.阳光值 = 25;
 
-        GameObject 进度条 = Obj("关卡进度条", 1700, 50, tag: "关卡进度条");
-        Obj("进度条底", 1700, 50, 进度条.transform);
-        Obj("进度条进度", 1700, 50, 进度条.transform, "进度条进度").AddComponent<Image>().fillAmount = 0;
-        foreach (string 界面 in new[] { "胜利界面", "失败界面" })
-        {
-            GameObject 面板 = Obj(界面, 960, 540, tag: 界面);
-            GameObject 返回 = Label(界面 + "返回", "返回", 960, 300, 面板.transform).gameObject;
-            var 切换 = 返回.AddComponent<UI_切换场景>();
-            切换.场景名 = 联机 ? "大厅" : UnityPlayer.开始场景;
-            Button(返回, 切换.点击);
-        }
-
         foreach (float x in 联机 ? new[] { -26f, 26f } : new[] { 26f })
             Obj("UI_消失点", x).AddComponent<UI_消失点>().gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1, 40);
         if (联机)
@@ -149,6 +137,18 @@ public static class Scenes
             foreach (float x in new[] { -20f, 20f })
                 Obj("胜利条件", x).AddComponent<胜利条件>().gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1, 14);
             return;
+        }
+
+        GameObject 进度条 = Obj("关卡进度条", 1700, 50, tag: "关卡进度条");
+        Obj("进度条底", 1700, 50, 进度条.transform);
+        Obj("进度条进度", 1700, 50, 进度条.transform, "进度条进度").AddComponent<Image>().fillAmount = 0;
+        foreach (string 界面 in new[] { "胜利界面", "失败界面" })
+        {
+            GameObject 面板 = Obj(界面, 960, 540, tag: 界面);
+            GameObject 返回 = Label(界面 + "返回", "返回", 960, 300, 面板.transform).gameObject;
+            var 切换 = 返回.AddComponent<UI_切换场景>();
+            切换.场景名 = UnityPlayer.开始场景;
+            Button(返回, 切换.点击);
         }
 
         for (int r = 1; r <= 5; r++) Obj("僵尸出兵点", 16, 6 - 2 * r, tag: "僵尸出兵点");
