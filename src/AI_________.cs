@@ -214,10 +214,11 @@ public class AI_单位行为_向日葵 : MonoBehaviourPun
                     AudioPlay.Play(攻击音效[Random.Range(0, 攻击音效.Count)]);
                 }
 
-                if (Data.目标)
+                if (Data.目标 && photonView.IsMine)
                 {
-                    // Damage is sent through SendMessage, so a target without a receiver is
-                    // silently ignored.
+                    // Only the owner bites, so the damage counts once across the network. Damage
+                    // is sent through SendMessage, so a target without a receiver is silently
+                    // ignored.
                     Send传递参数.伤害响应(Data.目标, 攻击力 * Data.攻击力倍数, 武器类型, 伤害类型, false, gameObject);
                 }
                 break;

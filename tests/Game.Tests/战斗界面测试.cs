@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class 选卡测试 : 场景玩法
+public class 选卡测试 : 玩法
 {
     static UI_卡牌放置 卡(string 名) => 全部<UI_卡牌放置>().Single(c => c.name == "卡_" + 名);
     static string[] 卡槽 => 战斗UI.阳光卡牌框组.Select(s => s.生成单位 ? s.生成单位.name : null).ToArray();
@@ -52,7 +52,7 @@ public class 选卡测试 : 场景玩法
     }
 }
 
-public class 出卡种植测试 : 场景玩法
+public class 出卡种植测试 : 玩法
 {
     public 出卡种植测试()
     {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class 波数测试 : 场景玩法
+public class 波数测试 : 玩法
 {
     static readonly string[] 六卡 = { "向日葵", "豌豆射手", "坚果墙", "土豆地雷", "樱桃炸弹", "西瓜投手" };
 
@@ -25,7 +25,7 @@ public class 波数测试 : 场景玩法
     }
 }
 
-public class 波数规则测试 : 场景玩法
+public class 波数规则测试 : 玩法
 {
     static void 清场()
     {
@@ -61,7 +61,7 @@ public class 波数规则测试 : 场景玩法
     }
 }
 
-public class 底线测试 : 场景玩法
+public class 底线测试 : 玩法
 {
     public 底线测试()
     {

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class 大厅测试 : 场景玩法
+public class 大厅测试 : 玩法
 {
     string 信息板 => 玩家.Find("信息板").GetComponent<Text>().text;
     string 按钮文字 => 玩家.Find("开始按钮文字").GetComponent<Text>().text;
@@ -75,7 +75,7 @@ public class 大厅测试 : 场景玩法
     }
 }
 
-public class 战斗房间测试 : 场景玩法
+public class 战斗房间测试 : 玩法
 {
     public 战斗房间测试()
     {

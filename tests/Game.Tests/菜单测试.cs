@@ -2,7 +2,7 @@ using Photon.Pun;
 using UnityEngine;
 using Xunit;
 
-public class 菜单测试 : 场景玩法
+public class 菜单测试 : 玩法
 {
     [Fact]
     public void 选关_载入关卡并带上该关的波数控制器()
