@@ -176,7 +176,7 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
                     if (状态时间[i] <= 0)
                     {
                         状态.Remove(状态[i]);
-                        状态时间.RemoveAt(i);
+                        状态时间.Remove(状态时间[i]);
                     }
                 }
             }

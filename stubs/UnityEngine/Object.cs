@@ -116,10 +116,8 @@ namespace UnityEngine
         [NonSerialized] GameObject owner;
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component

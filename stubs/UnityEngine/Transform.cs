@@ -17,7 +17,6 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
         public Vector3 lossyScale => parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
 
@@ -95,6 +94,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
+        public Vector2 anchoredPosition { get => localPos; set => localPos = value; }
     }
 }

@@ -18,7 +18,10 @@ public class 植物测试 : 玩法
         脚本<AI_单位行为_向日葵>(向日葵).阳光冷却 = 14.5f;
         var 僵尸 = 放置("普通僵尸", -9, 0);
         Do("wait 4");
-        Assert.Equal(25, 全部<UI_阳光>().Single().阳光值);
+        UI_阳光 阳光 = 全部<UI_阳光>().Single();
+        Assert.Equal(25, 阳光.阳光值);
+        Assert.Equal(0, 阳光.transform.position.y);
+        Assert.InRange(阳光.transform.position.x, -12.5f, -11.5f);
         Assert.Equal(250, 僵尸.生命值);
     }
 
@@ -225,9 +228,12 @@ public class 植物测试 : 玩法
         var 豆芽 = 种植(5, "格子3-2");
         var ai = 脚本<AI_单位行为_阳光豆芽>(豆芽);
         ai.攻击冷却 = ai.攻击冷却上限 - 0.1f;
-        Do("wait 1.5");
+        Random.InitState(2); // some of the suns are thrown to the left
+        Do("wait 2.5");
         Assert.False(豆芽);
-        Assert.InRange(全部<UI_阳光>().Length, 2, 4);
+        UI_阳光[] 阳光 = 全部<UI_阳光>();
+        Assert.InRange(阳光.Length, 2, 4);
+        Assert.All(阳光, a => Assert.InRange(a.transform.position.x, -12.5f, -11.5f));
     }
 
     [Fact]
