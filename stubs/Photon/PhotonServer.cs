@@ -154,9 +154,7 @@ namespace Photon.Realtime
         internal bool CreateRoom(string name, RoomOptions options)
         {
             if (!OnMaster("CreateRoom")) return false;
-            name = name ?? server.NewRoomName();
-            if (server.rooms.Any(r => r.Name == name)) { Error("CreateRoom failed: a room named " + name + " exists."); return false; }
-            var created = new Room(name, options?.MaxPlayers ?? 0);
+            var created = new Room(name ?? server.NewRoomName(), options?.MaxPlayers ?? 0);
             server.rooms.Add(created);
             Join(created);
             return true;
