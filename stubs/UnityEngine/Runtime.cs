@@ -52,9 +52,11 @@ namespace UnityEngine
         public void Frame()
         {
             Current = this;
-            // A scene asked for in the last frame, or by a click between frames, is built before this frame runs.
+            // A scene asked for in the last frame, or by a click between frames, is built before this frame runs,
+            // after what that click destroyed, as at the end of the frame the click ran in.
             if (sceneToLoad != null)
             {
+                Bury();
                 string scene = sceneToLoad;
                 sceneToLoad = null;
                 Load(scene);
@@ -78,12 +80,17 @@ namespace UnityEngine
                         Call(mb, call.method);
                     }
             FrameEnded?.Invoke();
+            Bury();
+            time += deltaTime;
+        }
+
+        void Bury()
+        {
             foreach (var d in doomed.Where(d => d.at <= time).ToList())
             {
                 doomed.Remove(d);
                 Kill(d.obj);
             }
-            time += deltaTime;
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(IEnumerable<GameObject> gos)

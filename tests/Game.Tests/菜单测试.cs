@@ -22,6 +22,7 @@ public class 菜单测试 : 玩法
         Do("wait 0.05", "click 失败界面返回", "wait 0.05");
         Assert.Equal(UnityPlayer.开始场景, Runtime.Current.SceneName);
         Assert.Null(找<UI_关卡波数>());
+        Assert.DoesNotContain("UI_关卡波数.Update", 日志);
     }
 
     [Fact]
