@@ -117,12 +117,12 @@ public class UnityPlayer
             for (int i = 0; i < ui.阳光卡牌框组.Count; i++)
             {
                 UI_卡牌放置 s = ui.阳光卡牌框组[i];
-                if (s) r.Log($"  slot {i + 1}: {(s.生成单位 ? s.生成单位.name : "empty")} price {s.价格} cooldown {F(s.冷却时间)}/{F(s.冷却时间上限)}{(s.被点击 ? " selected" : "")}");
+                if (s) r.Log($"  slot {i + 1}: {(s.生成单位 ? s.生成单位.name : "empty")} price {s.价格} {s.价格文字组件?.color} cooldown {F(s.冷却时间)}/{F(s.冷却时间上限)}{(s.被点击 ? " selected" : "")}");
             }
         foreach (GameObject go in r.Live().Where(g => g.activeInHierarchy && !InUnit(g.transform.parent)))
         {
             string line = $"  {go.name} {P(go.transform.position)}";
-            if (go.GetComponent<Text>() is Text text) line += $" text \"{text.text.Replace("\n", " ")}\"";
+            if (go.GetComponent<Text>() is Text text) line += $" text \"{text.text.Replace("\n", " ")}\" {text.color}";
             if (go.GetComponent<Button>() is Button b) line += b.interactable ? " button on" : " button off";
             if (go.GetComponent<UI_卡牌放置>() is UI_卡牌放置 card) line += $" card {(card.生成单位 ? card.生成单位.name : "-")} {card.类型} side {card.阵营}{(card.被点击 ? " selected" : "")}";
             if (go.GetComponent<Data_主属性_单位>() is Data_主属性_单位 d)
