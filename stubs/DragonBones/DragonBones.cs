@@ -10,13 +10,12 @@ namespace DragonBones
 {
     public delegate void ListenerDelegate<T>(string type, T eventObject);
 
-    public enum AnimationFadeOutMode { None, SameLayer, SameGroup, SameLayerAndGroup, All, Single }
+    public enum AnimationFadeOutMode { SameLayerAndGroup }
 
     public class EventObject
     {
         public const string FRAME_EVENT = "frameEvent";
         public const string COMPLETE = "complete";
-        public string type;
         public string name;
     }
 
@@ -107,7 +106,7 @@ namespace DragonBones
 
         void Send(string type, string name)
         {
-            var e = new EventObject { type = type, name = name };
+            var e = new EventObject { name = name };
             foreach (var (t, listener) in listeners.ToArray())
                 if (t == type) Runtime.Guard(listener.Method.DeclaringType?.Name + "." + listener.Method.Name, () => listener(type, e));
         }

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Photon.Realtime
 {
-    public enum DisconnectCause { None, DisconnectByServerLogic }
+    public enum DisconnectCause { DisconnectByServerLogic }
 
     public class AppSettings { public string AppVersion; }
 
@@ -30,7 +30,7 @@ namespace Photon.Realtime
         internal int nextActor = 1;
         internal Room(string name, int maxPlayers) { Name = name; MaxPlayers = maxPlayers; }
         public string Name { get; }
-        public int MaxPlayers { get; set; }
+        public int MaxPlayers { get; }
         public bool IsOpen { get; set; } = true;
         public int PlayerCount => players.Count;
         internal bool HasSeat => MaxPlayers <= 0 || players.Count < MaxPlayers;

@@ -71,7 +71,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         internal Vector2 center => transform.position + transform.rotation * Vector3.Scale(offset, transform.lossyScale);
 
