@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Photon.Pun;
 
 public class UI_切换场景 : MonoBehaviour
 {
@@ -17,8 +18,9 @@ public class UI_切换场景 : MonoBehaviour
 
 
     /// <summary>
-    /// Destroys the tagged wave controller before loading the scene, so it does not carry over into
-    /// the new scene.
+    /// Destroys the tagged wave controller and, if the client is in a Photon room, disconnects, which
+    /// leaves the room, before loading the scene, so neither carries over into the new scene; the
+    /// lobby then connects afresh.
     /// </summary>
     public void 点击()
     {
@@ -27,6 +29,11 @@ public class UI_切换场景 : MonoBehaviour
         if (关卡波数控制器)
         {
             Destroy(关卡波数控制器);
+        }
+
+        if (PhotonNetwork.InRoom)
+        {
+            PhotonNetwork.Disconnect();
         }
 
         SceneManager.LoadScene(场景名);

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Photon.Realtime
 {
-    public enum DisconnectCause { DisconnectByServerLogic }
+    public enum DisconnectCause { DisconnectByServerLogic, DisconnectByClientLogic }
 
     public class AppSettings { public string AppVersion; }
 

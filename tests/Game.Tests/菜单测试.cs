@@ -1,5 +1,6 @@
 using Photon.Pun;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class 菜单测试 : 玩法
@@ -15,14 +16,17 @@ public class 菜单测试 : 玩法
     }
 
     [Fact]
-    public void 返回_失败界面按钮回到开始场景并先移除波数控制器()
+    public void 返回_失败界面按钮先移除波数控制器并离开房间再回到开始场景()
     {
-        Do("click 关卡1", "wait 0.1");
+        进入关卡();
         放置("园丁僵尸", -18);
         Do("wait 0.05", "click 失败界面返回", "wait 0.05");
         Assert.Equal(UnityPlayer.开始场景, Runtime.Current.SceneName);
         Assert.Null(找<UI_关卡波数>());
         Assert.DoesNotContain("UI_关卡波数.Update", 日志);
+        Assert.False(PhotonNetwork.InRoom);
+        Do("click 大厅", "wait 0.1");
+        Assert.Equal("已成功连接服务器", 玩家.Find("信息板").GetComponent<Text>().text);
     }
 
     [Fact]
