@@ -71,7 +71,7 @@ public class BAI_子弹行为_西瓜投手子弹 : MonoBehaviourPun {
 				if (!判断MISS) {
 					List<GameObject> 单位池 = new List<GameObject> ();
 
-					// Always uses 单位集1, whatever the shot's 阵营, unlike the poison version.
+					// Always uses 单位集1, whatever the shot's 阵营, as the networked units register there.
 					单位池 = Find.DT游戏主属性().单位集1;
 
 

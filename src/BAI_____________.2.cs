@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Photon.Pun;
 
 /// <summary>
 /// Lobbed shot that poisons the target it hits and splashes a quarter of its attack, plus poison,
@@ -85,12 +86,9 @@ public class BAI_子弹行为_毒西瓜投手子弹 : MonoBehaviour {
 				if (!判断MISS) {
 					List<GameObject> 单位池 = new List<GameObject> ();
 
-					if (Data.阵营 == 1) {
-						单位池 = Find.DT游戏主属性().单位集2;
-					}
-					if (Data.阵营 == 2) {
-						单位池 = Find.DT游戏主属性().单位集1;
-					}
+					// Always uses 单位集1, whatever the shot's 阵营, as the networked units register
+					// there.
+					单位池 = Find.DT游戏主属性().单位集1;
 
 					for (int i = 0; i < 单位池.Count; i++) {
 						if (单位池 [i]) {
@@ -113,7 +111,10 @@ public class BAI_子弹行为_毒西瓜投手子弹 : MonoBehaviour {
 									}
 									Send传递参数.状态附加响应 (单位池 [i], "毒西瓜", 4);
 								}
-								Send传递参数.伤害响应 (单位池 [i], Data.攻击力 * 0.25f, Data.武器类型, "溅射", false, this.gameObject);
+								PhotonView photonView = 单位池 [i].GetPhotonView ();
+								if (photonView != null && photonView.IsMine == false) {
+									Send传递参数.伤害响应 (单位池 [i], Data.攻击力 * 0.25f, Data.武器类型, "溅射", false, this.gameObject);
+								}
 							}
 						}
 					}
@@ -213,7 +214,10 @@ public class BAI_子弹行为_毒西瓜投手子弹 : MonoBehaviour {
 						}
 						Send传递参数.状态附加响应 (collision.gameObject, "毒西瓜", 4);
 					}
-					Send传递参数.伤害响应( collision.gameObject,Data.攻击力*1,Data.武器类型,Data.伤害类型,false,this.gameObject);
+					PhotonView photonView =collision.gameObject.GetPhotonView ();
+					if (photonView != null && photonView.IsMine == false) {
+						Send传递参数.伤害响应( collision.gameObject,Data.攻击力*1,Data.武器类型,Data.伤害类型,false,this.gameObject);
+					}
 					// Setting life to zero makes the next 移动 run the landing splash.
 					Data.生命值 = 0;
 

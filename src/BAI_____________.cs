@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DragonBones;
+using Photon.Pun;
 
 /// <summary>
 /// Lobbed projectile. It hits its target directly or, on landing, freezes and splash-damages the
@@ -118,17 +119,9 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
                 {
                     List<GameObject> gameObjects = new List<GameObject>();
 
-                    //选定阵营
-                    if (Data.阵营 == 1)
-                    {
-                        gameObjects = Find.DT游戏主属性().单位集2;
-                    }
-
-                    //选定阵营
-                    if (Data.阵营 == 2)
-                    {
-                        gameObjects = Find.DT游戏主属性().单位集1;
-                    }
+                    // Always uses 单位集1, whatever the shot's 阵营, as the networked units
+                    // register there.
+                    gameObjects = Find.DT游戏主属性().单位集1;
 
                     for (int i = 0; i < gameObjects.Count; i++)
                     {
@@ -174,7 +167,11 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
 
                                 // Splash deals 40% of attack as the "溅射" type to every unit within
                                 // 5 plus its size on each axis, leaving out the direct target.
-                                Send传递参数.伤害响应(gameObjects[i], Data.攻击力 * 0.4f, Data.武器类型, "溅射", false, gameObject);
+                                PhotonView photonView = gameObjects[i].GetPhotonView();
+                                if (photonView != null && photonView.IsMine == false)
+                                {
+                                    Send传递参数.伤害响应(gameObjects[i], Data.攻击力 * 0.4f, Data.武器类型, "溅射", false, gameObject);
+                                }
                             }
 
 
@@ -333,7 +330,11 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
                             Send传递参数.状态附加响应(collision.gameObject, "冰冻", 6);
                         }
 
-                        Send传递参数.伤害响应(collision.gameObject, Data.攻击力, Data.武器类型, Data.伤害类型, false, gameObject);
+                        PhotonView photonView = collision.gameObject.GetPhotonView();
+                        if (photonView != null && photonView.IsMine == false)
+                        {
+                            Send传递参数.伤害响应(collision.gameObject, Data.攻击力, Data.武器类型, Data.伤害类型, false, gameObject);
+                        }
 
                         // Zeroing health here hands the follow-up to the splash block in 移动 on the
                         // next frame.

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DragonBones;
+using Photon.Pun;
 
 /// <summary>
 /// Straight-flying projectile that chills and damages the units it passes through, one health point
@@ -118,7 +119,11 @@ public class BAI_子弹行为_寒冰豌豆射手子弹 : MonoBehaviour
                         Send传递参数.状态附加响应(collision.gameObject, "冰冻", 3);
                     }
 
-                    Send传递参数.伤害响应(collision.gameObject, Data.攻击力, Data.武器类型, Data.伤害类型, false, gameObject);
+                    PhotonView photonView = collision.gameObject.GetPhotonView();
+                    if (photonView != null && photonView.IsMine == false)
+                    {
+                        Send传递参数.伤害响应(collision.gameObject, Data.攻击力, Data.武器类型, Data.伤害类型, false, gameObject);
+                    }
 
                     // With health above 1 the pea pierces on through later units. Once health
                     // reaches 0, movement stops and the impact animation plays.

@@ -60,6 +60,30 @@ public class 伤害状态测试 : 玩法
     }
 
     [Theory]
+    [InlineData(2, "冰冻", 280f, 270f)]
+    [InlineData(3, "冰冻", 220f, 238f)]
+    [InlineData(5, "毒西瓜", 220f, 250f)]
+    public void 伤害_冰豌豆和冰毒西瓜在两人房间里只结算一次_溅射到下一行(int 槽, string 状态, float 目标血, float 旁边血)
+    {
+        对战("豌豆射手", "寒冰豌豆射手", "冰西瓜投手", "普通僵尸", "毒西瓜投手", "向日葵");
+        种植(槽, "格子3-5");
+        Do("client 2");
+        var 目标 = 种植(6, "格子3-6");
+        种植(4, "格子2-6");
+        while (目标.生命值 == 300) Do("wait 0.02");
+        Do("wait 0.1");
+        foreach (string n in new[] { "1", "2" })
+        {
+            Do("client " + n);
+            var 单位 = 全部<Data_主属性_单位>().Where(d => d.阵营 == 2).ToDictionary(d => d.名称);
+            Assert.InRange(单位["向日葵"].生命值, 目标血 - 2, 目标血);
+            Assert.InRange(单位["普通僵尸"].生命值, 旁边血 - 2, 旁边血);
+            Assert.Contains(状态, 单位["向日葵"].状态);
+            Assert.Equal(旁边血 < 270, 单位["普通僵尸"].状态.Contains(状态));
+        }
+    }
+
+    [Theory]
     [InlineData("冰冻", 0.5f, 1f, 1f)]
     [InlineData("冻结", 0f, 1f, 1f)]
     [InlineData("旗帜僵尸加速", 1.5f, 1f, 1f)]
