@@ -10,7 +10,7 @@ public static class Scenes
 {
     public const string 关卡场景 = "关卡";
     static readonly string[] 单机卡牌 = { "向日葵", "豌豆射手", "寒冰豌豆射手", "西瓜投手", "冰西瓜投手", "毒西瓜投手", "坚果墙", "土豆地雷", "樱桃炸弹", "大嘴花", "焰皇花", "流星果", "豌豆田", "芦荟护士", "阳光豆芽" };
-    static readonly string[] 联机卡牌 = { "向日葵", "豌豆射手", "寒冰豌豆射手", "西瓜投手", "冰西瓜投手", "毒西瓜投手", "坚果墙", "土豆地雷", "樱桃炸弹", "普通僵尸", "路障僵尸", "铁桶僵尸", "铁栅门僵尸", "市痞僵尸" };
+    static readonly string[] 联机卡牌 = { "向日葵", "豌豆射手", "寒冰豌豆射手", "西瓜投手", "冰西瓜投手", "毒西瓜投手", "坚果墙", "土豆地雷", "樱桃炸弹", "豌豆田", "普通僵尸", "路障僵尸", "铁桶僵尸", "铁栅门僵尸", "市痞僵尸" };
 
     public static void Register()
     {
@@ -29,9 +29,9 @@ public static class Scenes
         return go;
     }
 
-    public static Text Label(string name, string text, float x, float y, Transform parent = null, string tag = null)
+    public static Text Label(string name, string text, float x, float y, Transform parent = null)
     {
-        Text t = Obj(name, x, y, parent, tag).AddComponent<Text>();
+        Text t = Obj(name, x, y, parent).AddComponent<Text>();
         t.text = text;
         return t;
     }
@@ -94,6 +94,7 @@ public static class Scenes
         GameObject 卡牌框 = Obj("卡牌框", 960, 1000);
         UI.阳光卡牌框文件夹 = Obj("卡槽", 600, 1000, 卡牌框.transform);
         GameObject 铲子 = Prefabs.Card("铲子", null, 1500, 1000, 卡牌框.transform);
+        铲子.tag = "阳光卡牌框";
         var 铲子卡 = 铲子.GetComponent<UI_卡牌放置>();
         铲子卡.类型 = "铲子";
         铲子卡.生成单位 = Prefabs.All["铲子效果"];

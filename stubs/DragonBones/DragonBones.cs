@@ -15,7 +15,6 @@ namespace DragonBones
     public class EventObject
     {
         public const string FRAME_EVENT = "frameEvent";
-        public const string COMPLETE = "complete";
         public string name;
     }
 
@@ -137,7 +136,7 @@ namespace DragonBones
                 {
                     a.position = clip.duration;
                     a.played = -1;
-                    Send(EventObject.COMPLETE, clip.name);
+                    Send("complete", clip.name);
                     return;
                 }
                 if (clip.duration <= 0) return;

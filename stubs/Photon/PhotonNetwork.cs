@@ -29,7 +29,7 @@ namespace Photon.Pun
 
         public static bool ConnectUsingSettings() => Client.Connect();
         public static bool JoinRandomRoom() => Client.JoinRandomRoom();
-        public static bool CreateRoom(string roomName, RoomOptions roomOptions = null) => Client.CreateRoom(roomName, roomOptions);
+        public static bool CreateRoom(string roomName, RoomOptions roomOptions = null) => Client.CreateRoom(roomOptions);
         public static bool LeaveRoom(bool becomeInactive = true) => Client.LeaveRoom();
         public static void Disconnect() => Client.Disconnect(DisconnectCause.DisconnectByClientLogic);
         /// <summary>Loads the scene on this client; incoming messages wait until the new scene has started.</summary>

@@ -28,8 +28,7 @@ namespace Photon.Realtime
         /// <summary>In joining order; the first is the master client.</summary>
         internal readonly List<Player> players = new List<Player>();
         internal int nextActor = 1;
-        internal Room(string name, int maxPlayers) { Name = name; MaxPlayers = maxPlayers; }
-        public string Name { get; }
+        internal Room(int maxPlayers) { MaxPlayers = maxPlayers; }
         public int MaxPlayers { get; }
         public bool IsOpen { get; set; } = true;
         public int PlayerCount => players.Count;
@@ -43,7 +42,6 @@ namespace Photon.Realtime
 
         internal readonly List<Room> rooms = new List<Room>();
         readonly Dictionary<Runtime, PhotonClient> clients = new Dictionary<Runtime, PhotonClient>();
-        int roomCount;
 
         /// <summary>The server drops the player's connection: it leaves its room and gets OnDisconnected next frame.</summary>
         public void Drop(Runtime player)
@@ -53,7 +51,6 @@ namespace Photon.Realtime
 
         internal PhotonClient Find(Runtime r) => r != null && clients.TryGetValue(r, out PhotonClient c) ? c : null;
         internal PhotonClient ClientOf(Runtime r) => Find(r) ?? (clients[r] = new PhotonClient(this, r));
-        internal string NewRoomName() => "Room" + ++roomCount;
     }
 
     /// <summary>A player's Photon client: its connection, room, views by id, and the messages waiting for its next frame.</summary>
@@ -151,10 +148,10 @@ namespace Photon.Realtime
             return true;
         }
 
-        internal bool CreateRoom(string name, RoomOptions options)
+        internal bool CreateRoom(RoomOptions options)
         {
             if (!OnMaster("CreateRoom")) return false;
-            var created = new Room(name ?? server.NewRoomName(), options?.MaxPlayers ?? 0);
+            var created = new Room(options?.MaxPlayers ?? 0);
             server.rooms.Add(created);
             Join(created);
             return true;

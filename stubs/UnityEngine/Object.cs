@@ -6,10 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
     public enum Space { World, Self }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
@@ -122,18 +121,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-        public bool enabled
-        {
-            get => isEnabled;
-            set
-            {
-                if (value == isEnabled) return;
-                isEnabled = value;
-                if (this is MonoBehaviour mb && gameObject.world != null && gameObject.activeInHierarchy)
-                    gameObject.world.Call(mb, value ? "OnEnable" : "OnDisable");
-            }
-        }
+        public bool enabled { get; } = true;
     }
 
     public class MonoBehaviour : Behaviour

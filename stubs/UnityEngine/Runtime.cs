@@ -271,12 +271,12 @@ namespace UnityEngine
 
         static readonly Assembly engine = typeof(Object).Assembly;
 
-        /// <summary>What Unity serializes: public and [SerializeField] fields of scripts; every field of an engine part.</summary>
+        /// <summary>What Unity serializes: public fields of scripts; every field of an engine part.</summary>
         static IEnumerable<FieldInfo> Fields(Type type)
         {
             for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == engine))
+                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || t.Assembly == engine))
                         yield return f;
         }
 
