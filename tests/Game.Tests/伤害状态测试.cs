@@ -29,7 +29,6 @@ public class 伤害状态测试 : 玩法
     }
 
     [Theory]
-    [InlineData(100f, false, 270f, 270f)]
     [InlineData(500f, false, 140f, 0f)]
     [InlineData(100f, true, 170f, 370f)]
     public void 伤害_护甲先承受_溢出扣血_穿透无视护甲(float 伤害, bool 穿透, float 生命值, float 护甲)

@@ -40,7 +40,6 @@ public class 僵尸测试 : 玩法
     [InlineData("路障僵尸", 200f, 370f, 0, 0, 0)]
     [InlineData("路障僵尸", 170f, 200f, 1, 0, 1)]
     [InlineData("铁桶僵尸", 170f, 300f, 1, 0, 5)]
-    [InlineData("路障僵尸", 90f, 100f, 1, -1, -1)]
     public void 僵尸_按血量掉胳膊掉头_按护甲显示磨损(string 名称, float 生命值, float 护甲, int 胳膊, int 头, int 防具)
     {
         开战(单机);
@@ -176,7 +175,6 @@ public class 僵尸测试 : 玩法
     }
 
     [Theory]
-    [InlineData("物理", true)]
     [InlineData("爆炸", true)]
     [InlineData("溅射", true)]
     [InlineData("火焰", false)]

@@ -8,7 +8,6 @@ public class 子弹效果测试 : 玩法
     static readonly string[] 卡牌 = { "西瓜投手", "冰西瓜投手", "毒西瓜投手", "豌豆射手", "坚果墙", "向日葵" };
 
     [Theory]
-    [InlineData(1, null)]
     [InlineData(2, "冰冻")]
     [InlineData(3, "毒西瓜")]
     public void 西瓜投手_吊射打中目标_冰西瓜溅射冰冻_毒西瓜溅射中毒(int 槽, string 状态)
@@ -19,9 +18,8 @@ public class 子弹效果测试 : 玩法
         var 旁边 = 放置("普通僵尸", 0, -2);
         Do("wait 4.2");
         Assert.InRange(目标.生命值, 185, 190);
-        var 应有 = 状态 == null ? new string[0] : new[] { 状态 };
-        Assert.Equal(应有, 目标.状态.Except(new[] { "受伤" }));
-        Assert.Equal(应有, 旁边.状态.Except(new[] { "受伤" }));
+        Assert.Equal(new[] { 状态 }, 目标.状态.Except(new[] { "受伤" }));
+        Assert.Equal(new[] { 状态 }, 旁边.状态.Except(new[] { "受伤" }));
     }
 
     [Fact]

@@ -69,9 +69,10 @@ public class 出卡种植测试 : 玩法
         Do("click 阳光卡牌框(Clone) 2");
         Assert.True(槽(2).被点击);
         Assert.Same(槽(2), 战斗UI.当前选择卡牌);
-        Do("click 阳光卡牌框(Clone) 3");
+        Do("click 阳光卡牌框(Clone) 3", "wait 0.05");
         Assert.False(槽(2).被点击);
         Assert.Same(槽(3), 战斗UI.当前选择卡牌);
+        Assert.Equal((new Color(0, 0, 0, 0), new Color(0, 0, 0, 0.5f)), (槽(2).点击覆盖组件.color, 槽(3).点击覆盖组件.color));
         Do("click 阳光卡牌框(Clone) 3");
         Assert.False(槽(3).被点击);
         Assert.Null(战斗UI.当前选择卡牌);
@@ -83,6 +84,7 @@ public class 出卡种植测试 : 玩法
         Do("wait 0.05");
         Assert.Equal(new Color(1, 0, 0), 槽(5).价格文字组件.color);
         Assert.Equal(new Color(0, 0, 0), 槽(2).价格文字组件.color);
+        Assert.Equal((new Color(0, 0, 0, 0.5f), new Color(0, 0, 0, 0)), (槽(5).价格覆盖组件.color, 槽(2).价格覆盖组件.color));
         Do("click 阳光卡牌框(Clone) 5");
         Assert.False(槽(5).被点击);
         战斗UI.阳光值 = 175;
@@ -114,6 +116,7 @@ public class 出卡种植测试 : 玩法
         Do("click 阳光卡牌框(Clone) 3");
         Assert.False(槽(3).被点击);
         Assert.True(槽(3).冷却进度条组件.fillAmount > 0.9f);
+        Assert.Equal(new Color(0, 0, 0, 0.25f), 槽(3).冷却覆盖组件.color);
         Do("click 阳光卡牌框(Clone) 4", "click 格子2-3", "wait 0.05");
         Assert.Empty(单位("土豆地雷"));
         Assert.Equal(100, 战斗UI.阳光值);
@@ -122,6 +125,7 @@ public class 出卡种植测试 : 玩法
         Assert.Single(单位("土豆地雷"));
         Assert.True(槽(3).被点击);
         Assert.True(槽(3).冷却进度条组件.fillAmount < 0.1f);
+        Assert.Equal(new Color(0, 0, 0, 0), 槽(3).冷却覆盖组件.color);
     }
 
     [Fact]

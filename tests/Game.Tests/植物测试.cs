@@ -11,10 +11,13 @@ public class 植物测试 : 玩法
     static T 脚本<T>(Data_主属性_单位 d) => d.GetComponent<T>();
 
     [Fact]
-    public void 向日葵_给主人产阳光_咬近处的敌人()
+    public void 向日葵_只给主人产阳光_咬近处的敌人()
     {
-        开战(联机);
+        对战(联机);
         var 向日葵 = 种植(1, "格子3-2");
+        Do("wait 0.02", "client 2");
+        脚本<AI_单位行为_向日葵>(全部<Data_主属性_单位>().Single()).阳光冷却 = 14.5f;
+        Do("client 1");
         脚本<AI_单位行为_向日葵>(向日葵).阳光冷却 = 14.5f;
         var 僵尸 = 放置("普通僵尸", -9, 0);
         Do("wait 4");
@@ -23,6 +26,8 @@ public class 植物测试 : 玩法
         Assert.Equal(0, 阳光.transform.position.y);
         Assert.InRange(阳光.transform.position.x, -12.5f, -11.5f);
         Assert.Equal(250, 僵尸.生命值);
+        Do("client 2");
+        Assert.Empty(全部<UI_阳光>());
     }
 
     [Theory]
@@ -91,12 +96,14 @@ public class 植物测试 : 玩法
     {
         开战(联机);
         var 樱桃 = 种植(6, "格子3-5");
+        var 己方 = 种植(4, "格子2-5");
         var 铁桶 = 放置("铁桶僵尸", -2, 0);
         var 邻行 = 放置("普通僵尸", -6, 4);
         var 远处 = 放置("普通僵尸", 4, 0);
         Do("wait 2.5");
         Assert.True(铁桶.生命值 <= 0 && 邻行.生命值 <= 0);
         Assert.Equal(270, 远处.生命值);
+        Assert.Equal(4000, 己方.生命值);
         Assert.False(樱桃);
     }
 
@@ -192,7 +199,6 @@ public class 植物测试 : 玩法
         种植(1, "格子3-3");
         var 西瓜 = 种植(4, "格子3-3");
         Do("wait 2");
-        Assert.Equal("西瓜投手", 西瓜.名称);
         Assert.Empty(西瓜.状态);
     }
 

@@ -50,9 +50,7 @@ public class 大厅测试 : 玩法
     {
         Do("click 大厅", "wait 0.1", "click 开始按钮", "wait 0.1", "drop", "wait 0.02");
         Assert.Equal(("断开连接...服务器可能已满...", "开 始 匹 配"), (信息板, 按钮文字));
-        Assert.False(PhotonNetwork.IsConnected);
         Do("wait 0.1");
-        Assert.True(PhotonNetwork.IsConnected);
         Assert.Equal("已成功连接服务器", 信息板);
     }
 

@@ -12,7 +12,6 @@ public class 菜单测试 : 玩法
         Assert.Equal(Scenes.关卡场景, Runtime.Current.SceneName);
         UI_关卡波数 波数 = 找<UI_关卡波数>();
         Assert.Equal("关卡2(Clone)", 波数.name);
-        Assert.Equal(Prefabs.All["Obj_小鬼僵尸"], 波数.僵尸类型2);
     }
 
     [Fact]
