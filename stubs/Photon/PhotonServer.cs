@@ -102,7 +102,7 @@ namespace Photon.Realtime
         void Callback(string name, Action<MonoBehaviourPunCallbacks> call) => Post(null, () =>
         {
             foreach (MonoBehaviourPunCallbacks cb in runtime.Live().Where(g => g.activeInHierarchy)
-                         .SelectMany(g => g.GetComponents<MonoBehaviourPunCallbacks>()).Where(cb => cb.enabled).ToList())
+                         .SelectMany(g => g.GetComponents<MonoBehaviourPunCallbacks>()).ToList())
                 if (cb) Runtime.Guard(cb.GetType().Name + "." + name, () => call(cb));
         });
 

@@ -96,7 +96,7 @@ namespace UnityEngine
             if (world == null || world.loading || was == activeInHierarchy) return;
             foreach (GameObject g in transform.Hierarchy())
                 foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
-                    if (value) world.Wake(mb); else if (mb.enabled) world.Call(mb, "OnDisable");
+                    if (value) world.Wake(mb); else world.Call(mb, "OnDisable");
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -119,10 +119,7 @@ namespace UnityEngine
         public T GetComponent<T>() => owner.GetComponent<T>();
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled { get; } = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {

@@ -64,14 +64,14 @@ namespace UnityEngine
             FrameStarted?.Invoke();
             GameObject[] frame = Live().ToArray();
             foreach (MonoBehaviour mb in Behaviours(frame))
-                if (mb.enabled && !mb.started)
+                if (!mb.started)
                 {
                     mb.started = true;
                     Call(mb, "Start");
                 }
             Triggers();
             foreach (MonoBehaviour mb in Behaviours(frame))
-                if (mb.enabled && mb.started) Call(mb, "Update");
+                if (mb.started) Call(mb, "Update");
             foreach (MonoBehaviour mb in Behaviours(frame))
                 foreach (MonoBehaviour.Invocation call in mb.invocations.ToArray())
                     if (time >= call.next)
@@ -127,7 +127,7 @@ namespace UnityEngine
                 {
                     if (g.activeInHierarchy)
                         foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
-                            if (mb.enabled) Call(mb, "OnDisable");
+                            Call(mb, "OnDisable");
                     g.destroyed = true;
                     foreach (Component c in g.components) c.destroyed = true;
                     objects.Remove(g);
@@ -149,7 +149,7 @@ namespace UnityEngine
                 mb.awoken = true;
                 Call(mb, "Awake");
             }
-            if (mb.enabled) Call(mb, "OnEnable");
+            Call(mb, "OnEnable");
         }
 
         // ---- calls into scripts ----
@@ -195,7 +195,7 @@ namespace UnityEngine
         void Triggers()
         {
             List<Collider2D> colliders = Live().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+                .SelectMany(g => g.GetComponents<Collider2D>()).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var entered = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)

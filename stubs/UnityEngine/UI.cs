@@ -24,7 +24,7 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
-        public bool IsInteractable() => interactable && enabled;
+        public bool IsInteractable() => interactable;
     }
 
     public class Button : Selectable
