@@ -53,7 +53,7 @@ public class AI_单位行为_焰皇花 : MonoBehaviour
     {
         if (Data.目标)
         {
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }
@@ -289,7 +289,7 @@ public class AI_单位行为_焰皇花 : MonoBehaviour
         {
             if (result)
             {
-                if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积)
+                if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积)
                 {
                     result = false;
                 }

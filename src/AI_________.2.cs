@@ -58,7 +58,7 @@ public class AI_单位行为_大嘴花 : MonoBehaviour
     }
     void 重定义目标()
     {
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
         {
             搜索目标();
         }
@@ -362,7 +362,7 @@ public class AI_单位行为_大嘴花 : MonoBehaviour
                 // Distance is centre gap plus the unit's own width. A non-obstacle is never
                 // replaced by an obstacle, and an obstacle target always gives way to a
                 // non-obstacle.
-                if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积) { } else { bo = false; };
+                if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积) { } else { bo = false; };
             }
             if (Data.目标.GetComponent<Data_主属性_单位>().障碍物 == false && data.障碍物 == true)
             { bo = false; }

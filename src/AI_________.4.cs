@@ -55,8 +55,8 @@ public class AI_单位行为_流星果 : MonoBehaviour
     {
         if (Data.目标)
         {
-            // Strictly below zero; a target at exactly 0 is kept until the next search rejects it.
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            // At zero or below; the search then rejects the dead target.
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }
@@ -267,7 +267,7 @@ public class AI_单位行为_流星果 : MonoBehaviour
             {
                 // The X体积 read from the current target's own component is compared against the
                 // candidate's X体积 plus its distance; equal distance keeps the existing target.
-                if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积)
+                if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积)
                 {
                     result = false;
                 }

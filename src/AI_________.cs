@@ -67,8 +67,8 @@ public class AI_单位行为_向日葵 : MonoBehaviourPun
     {
         if (Data.目标)
         {
-            // Retarget as soon as the current target's health drops below zero.
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            // Retarget as soon as the current target's health drops to zero.
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }
@@ -129,8 +129,10 @@ public class AI_单位行为_向日葵 : MonoBehaviourPun
                     }
                 }
 
+                // Both lists: the networked units register in 单位集1, the others by side.
                 List<GameObject> 数据队列 = new List<GameObject>();
-                数据队列 = Find.DT游戏主属性().单位集1;
+                数据队列.AddRange(Find.DT游戏主属性().单位集1);
+                数据队列.AddRange(Find.DT游戏主属性().单位集2);
                 for (int i = 0; i < 数据队列.Count; i++)
                 {
                     if (数据队列[i])
@@ -234,9 +236,9 @@ public class AI_单位行为_向日葵 : MonoBehaviourPun
                     脚本.Y底线 = transform.position.y;
                     脚本.Y速度 = 12;
                     脚本.Y速度衰减 = 24;
-                    // The integer overload of Random.Range gives -3 to 2. The decay is twice the
+                    // The integer overload of Random.Range gives -3 to 3. The decay is twice the
                     // speed, so the sideways drift stops in about half a second.
-                    脚本.X速度 = Random.Range(-3, 3);
+                    脚本.X速度 = Random.Range(-3, 4);
                     脚本.X速度衰减 = Mathf.Abs(脚本.X速度) * 2;
                 }
                 break;
@@ -337,7 +339,7 @@ public class AI_单位行为_向日葵 : MonoBehaviourPun
         {
             // A candidate only counts as closer if its size-adjusted X distance is strictly less
             // than the current target's.
-            if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积)
+            if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积)
             {
                 为有效目标 = false;
             }

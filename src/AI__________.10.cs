@@ -101,9 +101,8 @@ public class AI_单位行为_死神僵尸 : MonoBehaviour
     {
         if (Data.目标)
         {
-            // Only health strictly below zero forces a new search here; a target at exactly 0 is
-            // still dropped later by 判断目标 in 搜索目标.
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            // Health at zero or below forces a new search here, where 判断目标 drops the target.
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }
@@ -495,7 +494,7 @@ public class AI_单位行为_死神僵尸 : MonoBehaviour
                 // Closer means a smaller x-gap plus width. A candidate that is not an obstacle
                 // always replaces a current target that is an obstacle, whatever the distance.
                 if (!(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 <
-                        Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积))
+                        Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积))
                 {
                     判断 = false;
                 }

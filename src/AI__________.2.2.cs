@@ -45,7 +45,7 @@ public class AI_单位行为_豌豆射手 : MonoBehaviourPun
     {
         if (Data.目标)
         {
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }
@@ -92,8 +92,9 @@ public class AI_单位行为_豌豆射手 : MonoBehaviourPun
                 }
             }//已有目标,就确认目标可行性
             List<GameObject> 目标0 = new List<GameObject>();
-            // Works on the shared list directly; the freshly allocated list is unused.
-            目标0 = Find.DT游戏主属性().单位集1;
+            // Both lists: the networked units register in 单位集1, the others by side.
+            目标0.AddRange(Find.DT游戏主属性().单位集1);
+            目标0.AddRange(Find.DT游戏主属性().单位集2);
             for (int num0 = 0; num0 < 目标0.Count; num0++)
             {
                 if (目标0[num0])
@@ -102,7 +103,7 @@ public class AI_单位行为_豌豆射手 : MonoBehaviourPun
                     if (判断目标(目标1))
                     {
                         Data.目标 = 目标0[num0];
-                        // Stops at the first match, so order in 单位集1 decides priority, not
+                        // Stops at the first match, so order in the lists decides priority, not
                         // distance.
                         break;
                     }

@@ -68,7 +68,7 @@ public class AI_单位行为_市痞僵尸 : MonoBehaviourPun {
 
     //重定义目标
     void 重定义目标(){
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0){
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0){
             搜索目标();
         }
     }
@@ -124,9 +124,10 @@ public class AI_单位行为_市痞僵尸 : MonoBehaviourPun {
                 Data.目标 = null;
             }
             List<GameObject> 单位集 = new List<GameObject>();
-            // Searches list 1 only; 判断目标 filters out same-faction units since both sides share
-            // that list.
-            单位集 = Find.DT游戏主属性().单位集1;
+            // Searches both lists; 判断目标 filters out same-faction units, as both sides share
+            // 单位集1.
+            单位集.AddRange(Find.DT游戏主属性().单位集1);
+            单位集.AddRange(Find.DT游戏主属性().单位集2);
 
             for (int i = 0; i < 单位集.Count; i++) {
                 if (单位集[i] != null){
@@ -289,7 +290,7 @@ public class AI_单位行为_市痞僵尸 : MonoBehaviourPun {
             if (是){
                 if (Mathf.Abs(data.transform.position.x - transform.position.x) +
                 data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x)
-                +data.GetComponent<Data_主属性_单位>().X体积){
+                + Data.目标.GetComponent<Data_主属性_单位>().X体积){
                     是 = false;
                 }
             }

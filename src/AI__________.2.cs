@@ -53,7 +53,7 @@ public class AI_单位行为_芦荟护士 : MonoBehaviour
     {
         if (Data.目标)
         {
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }

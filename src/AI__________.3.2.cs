@@ -112,9 +112,9 @@ public class AI_单位行为_阳光豆芽 : MonoBehaviour
             case "ATTACK":
                 if (阳光)
                 {
-                    // Range is re-rolled on every loop test, so the count is not a plain uniform 2
-                    // to 4.
-                    for (int num0 = 0; num0 < UnityEngine.Random.Range(2, 5); num0++)
+                    // The count is rolled once, a plain uniform 2 to 4.
+                    int 数量 = UnityEngine.Random.Range(2, 5);
+                    for (int num0 = 0; num0 < 数量; num0++)
                     {
                         GameObject 阳光0 = Instantiate(阳光, new Vector2(transform.position.x, transform.position.y + 2.6f * Data.尺寸), Quaternion.identity);
                         UI_阳光 data1 = 阳光0.GetComponent<UI_阳光>();
@@ -125,8 +125,8 @@ public class AI_单位行为_阳光豆芽 : MonoBehaviour
                         data1.Y底线 = transform.position.y; ;
                         data1.Y速度 = 12f;
                         data1.Y速度衰减 = 24f;
-                        // Int Range gives -3 to 2, so horizontal drift is biased left.
-                        data1.X速度 = UnityEngine.Random.Range(-3, 3);
+                        // Int Range gives -3 to 3, so horizontal drift is even on both sides.
+                        data1.X速度 = UnityEngine.Random.Range(-3, 4);
                         // Decay is twice the speed, so the drift stops after half a second if
                         // applied linearly.
                         data1.X速度衰减 = Mathf.Abs(data1.X速度) * 2f;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Cherry bomb unit: plays "redy", then "death", and on the ATTACK frame event deals 攻击力 × 攻击力倍数 to
-/// every qualifying unit in 单位集1 near it.
+/// every qualifying unit in 单位集1 and 单位集2 near it.
 /// </summary>
 public class AI_单位行为_樱桃炸弹 : Photon.Pun.MonoBehaviourPun
 {
@@ -103,9 +103,9 @@ public class AI_单位行为_樱桃炸弹 : Photon.Pun.MonoBehaviourPun
                 if (photonView.IsMine)
                 {
                     List<GameObject> 目标 = new List<GameObject>();
-                    // This is the shared list itself, not a copy; the new list made above is
-                    // discarded.
-                    目标 = Find.DT游戏主属性().单位集1;
+                    // Both lists: the networked units register in 单位集1, the others by side.
+                    目标.AddRange(Find.DT游戏主属性().单位集1);
+                    目标.AddRange(Find.DT游戏主属性().单位集2);
                     for (var 序号 = 0; 序号 < 目标.Count; 序号++)
                     {
                         if (目标[序号])

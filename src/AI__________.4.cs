@@ -46,9 +46,9 @@ public class AI_单位行为_西瓜投手 : MonoBehaviourPun
     {
         if (Data.目标)
         {
-            // Only strictly negative health triggers a re-search here; a target at exactly 0 waits
-            // for the timed search.
-            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+            // Health at zero or below triggers a re-search here, without waiting for the timed
+            // search.
+            if (Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
             {
                 搜索目标();
             }
@@ -113,9 +113,9 @@ public class AI_单位行为_西瓜投手 : MonoBehaviourPun
                 }
             }
             List<GameObject> 目标0 = new List<GameObject>();
-            // This aliases the shared list; the new List allocated above is discarded, and no
-            // entries are removed here.
-            目标0 = Find.DT游戏主属性().单位集1;
+            // Both lists: the networked units register in 单位集1, the others by side.
+            目标0.AddRange(Find.DT游戏主属性().单位集1);
+            目标0.AddRange(Find.DT游戏主属性().单位集2);
             for (int num0 = 0; num0 < 目标0.Count; num0++)
             {
                 if (目标0[num0])
@@ -218,9 +218,9 @@ public class AI_单位行为_西瓜投手 : MonoBehaviourPun
         bool 可行性 = true;
         if (Data.目标)
         {
-            // Compares edge distance of candidate against current target; note the current
-            // target's width term reads the candidate's X体积, both sides using data.
-            if (可行性) { if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积) { 可行性 = false; } }//data没有Data近
+            // Compares edge distance of candidate against current target, each with its own
+            // X体积.
+            if (可行性) { if (Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积) { 可行性 = false; } }//data没有Data近
             if (!Data.目标.GetComponent<Data_主属性_单位>().障碍物)
             {
                 if (data.障碍物)

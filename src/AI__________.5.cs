@@ -79,7 +79,7 @@ public class AI_单位行为_园丁僵尸 : MonoBehaviour {
 	}
 	
 	void 重定义目标(){
-		if(Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0){
+		if(Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0){
 			搜索目标();
 		}
 	}
@@ -253,8 +253,8 @@ public class AI_单位行为_园丁僵尸 : MonoBehaviour {
 			技能冷却 += Time.deltaTime * Find.DT游戏主属性().GameSpeed;
 		}
 		// When no free cell lies within one unit of y, the timer is still reset, so the next try
-		// waits a full cooldown.
-		if (技能冷却 >= 技能冷却上限) {
+		// waits a full cooldown. A headless, disarmed or dead unit does not throw.
+		if (技能冷却 >= 技能冷却上限 && Data.生命值 > Data.生命值临界点 && !Data.无法攻击) {
 			技能冷却 = 0;
 
 			List<GameObject> List1 = Find.DT游戏主属性().地图格子集;

@@ -84,9 +84,9 @@ public class AI_单位行为_小鬼僵尸 : MonoBehaviour {
 
     //重定义目标
     void 重定义目标(){
-        // A target whose health is below zero triggers an immediate search instead of waiting for
+        // A target at zero health or below triggers an immediate search instead of waiting for
         // the repeating call.
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0){
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0){
             搜索目标();
         }
     }
@@ -336,7 +336,7 @@ public class AI_单位行为_小鬼僵尸 : MonoBehaviour {
                 // counting each one's X体积.
                 if (Mathf.Abs(data.transform.position.x - transform.position.x) +
                 data.X体积 >= Mathf.Abs(Data.目标.transform.position.x - transform.position.x)
-                +data.GetComponent<Data_主属性_单位>().X体积){
+                + Data.目标.GetComponent<Data_主属性_单位>().X体积){
                     是 = false;
                 }
             }

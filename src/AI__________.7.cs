@@ -88,7 +88,7 @@ public class AI_单位行为_报纸僵尸 : MonoBehaviour
     void 重定义目标()
     {
         //重定义目标
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
         {
             搜索目标();
         }

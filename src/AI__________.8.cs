@@ -85,7 +85,7 @@ public class AI_单位行为_旗帜僵尸 : MonoBehaviour
 
     void 重定义目标()
     {
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0) 搜索目标();
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0) 搜索目标();
     }
 
     void 尸体损耗()
@@ -392,9 +392,8 @@ public class AI_单位行为_旗帜僵尸 : MonoBehaviour
         bool 开关 = true;
         if (Data.目标)
         {
-            // Both distances add the candidate's width, so this effectively compares centre
-            // distances along x.
-            if (开关 && !(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积)) 开关 = false;
+            // Each distance adds that unit's own width, so this compares edge distances along x.
+            if (开关 && !(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积)) 开关 = false;
         }
         return 开关;
     }

@@ -88,9 +88,8 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
     //重定义目标函数
     private void 重定义目标()
     {
-        // Health strictly below zero triggers an early search; a target at exactly zero waits for
-        // the next scheduled search, where 判断目标 rejects it.
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+        // Health at zero or below triggers an early search, where 判断目标 rejects the target.
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
         {
             搜索目标();
         }
@@ -185,10 +184,10 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
                 Data.目标 = null;
             }
 
-            // The new list is discarded at once; basedata ends up referring to the shared 单位集1
-            // itself, not a copy.
+            // Both lists: the networked units register in 单位集1, the others by side.
             List<GameObject> basedata = new List<GameObject>();                         //缓存列表
-            basedata = Find.DT游戏主属性().单位集1;
+            basedata.AddRange(Find.DT游戏主属性().单位集1);
+            basedata.AddRange(Find.DT游戏主属性().单位集2);
 
             // Each candidate that passes 判断目标 and is nearer than the current target replaces it,
             // so after the loop 目标 is the nearest valid unit in range. Destroyed entries compare
@@ -555,9 +554,9 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
             if (结果)
             {
                 // A candidate wins only if its x distance plus its width is strictly smaller than
-                // the current target's distance plus the candidate's own width. With no current
+                // the current target's distance plus the target's own width. With no current
                 // target every candidate passes.
-                if (!(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积))
+                if (!(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积))
                 {
                     结果 = false;
                 }

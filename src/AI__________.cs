@@ -44,7 +44,7 @@ public class AI_单位行为_土豆地雷 : MonoBehaviourPun
     }
     void 重定义目标()
     {
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
         {
             搜索目标();
         }
@@ -110,8 +110,10 @@ public class AI_单位行为_土豆地雷 : MonoBehaviourPun
                 Data.目标 = null;
             }
 
+            // Both lists: the networked units register in 单位集1, the others by side.
             List<GameObject> TEMP0 = new List<GameObject>();
-            TEMP0 = Find.DT游戏主属性().单位集1;
+            TEMP0.AddRange(Find.DT游戏主属性().单位集1);
+            TEMP0.AddRange(Find.DT游戏主属性().单位集2);
 
             for (int i0 = 0; i0 < TEMP0.Count; i0++)
             {
@@ -211,7 +213,8 @@ public class AI_单位行为_土豆地雷 : MonoBehaviourPun
                 {
                     #region 爆炸
                     List<GameObject> TEMP0 = new List<GameObject>();
-                    TEMP0 = Find.DT游戏主属性().单位集1;
+                    TEMP0.AddRange(Find.DT游戏主属性().单位集1);
+                    TEMP0.AddRange(Find.DT游戏主属性().单位集2);
 
                     for (int i0 = 0; i0 < TEMP0.Count; i0++)
                     {

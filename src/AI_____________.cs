@@ -73,7 +73,7 @@ public class AI_单位行为_根除者机车僵尸 : MonoBehaviour
     //重定义目标函数
     private void 重定义目标()
     {
-        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 < 0)
+        if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位>().生命值 <= 0)
         {
             搜索目标();
         }
@@ -311,7 +311,7 @@ public class AI_单位行为_根除者机车僵尸 : MonoBehaviour
         {
             if (结果)
             {
-                if (!(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + data.GetComponent<Data_主属性_单位>().X体积))
+                if (!(Mathf.Abs(data.transform.position.x - transform.position.x) + data.X体积 < Mathf.Abs(Data.目标.transform.position.x - transform.position.x) + Data.目标.GetComponent<Data_主属性_单位>().X体积))
                 {
                     结果 = false;
                 }

@@ -86,9 +86,10 @@ public class BAI_子弹行为_毒西瓜投手子弹 : MonoBehaviour {
 				if (!判断MISS) {
 					List<GameObject> 单位池 = new List<GameObject> ();
 
-					// Always uses 单位集1, whatever the shot's 阵营, as the networked units register
-					// there.
-					单位池 = Find.DT游戏主属性().单位集1;
+					// Both lists, whatever the shot's 阵营: the networked units register in 单位集1,
+					// the others by side.
+					单位池.AddRange (Find.DT游戏主属性().单位集1);
+					单位池.AddRange (Find.DT游戏主属性().单位集2);
 
 					for (int i = 0; i < 单位池.Count; i++) {
 						if (单位池 [i]) {

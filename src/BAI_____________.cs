@@ -119,9 +119,10 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
                 {
                     List<GameObject> gameObjects = new List<GameObject>();
 
-                    // Always uses 单位集1, whatever the shot's 阵营, as the networked units
-                    // register there.
-                    gameObjects = Find.DT游戏主属性().单位集1;
+                    // Both lists, whatever the shot's 阵营: the networked units register in
+                    // 单位集1, the others by side.
+                    gameObjects.AddRange(Find.DT游戏主属性().单位集1);
+                    gameObjects.AddRange(Find.DT游戏主属性().单位集2);
 
                     for (int i = 0; i < gameObjects.Count; i++)
                     {

@@ -177,6 +177,8 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
                     {
                         状态.Remove(状态[i]);
                         状态时间.Remove(状态时间[i]);
+                        // The next status has moved into this index.
+                        i--;
                     }
                 }
             }

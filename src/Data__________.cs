@@ -35,6 +35,7 @@ public class Data_主属性_游戏主属性 : MonoBehaviour
             if (!单位集1[i])
             {
                 单位集1.Remove(单位集1[i]);
+                i--;
             }
         }
 
@@ -43,6 +44,7 @@ public class Data_主属性_游戏主属性 : MonoBehaviour
             if (!单位集2[i])
             {
                 单位集2.Remove(单位集2[i]);
+                i--;
             }
         }
     }

@@ -66,7 +66,7 @@ public class UI_阳光 : MonoBehaviour
                     {
                         X速度 += X速度衰减 * Time.deltaTime * Find.DT游戏主属性().GameSpeed;
                     }
-                    if (Mathf.Abs(X速度) <= X速度衰减)
+                    if (Mathf.Abs(X速度) <= X速度衰减 * Time.deltaTime * Find.DT游戏主属性().GameSpeed)
                     {
                         X速度 = 0;
                     }

@@ -54,8 +54,8 @@ public class UI_卡牌放置 : MonoBehaviourPun
         状态刷新();
 
         // The card is matched by prefab name. Its price grows by 25 for each sunflower this side
-        // owns, up to 150. Example: 4 sunflowers gives 100, 7 gives 150.
-        if (生成单位.name == "Obj_向日葵")
+        // owns, up to 150. Example: 4 sunflowers gives 100, 7 gives 150. An empty slot has no unit.
+        if (生成单位 && 生成单位.name == "Obj_向日葵")
         {
             int 数量 = 0;
             List<GameObject> 单位集 = new List<GameObject>();

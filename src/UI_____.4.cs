@@ -25,8 +25,8 @@ public class UI_地图格子 : MonoBehaviourPun
     }
 
     /// <summary>
-    /// Checks each grid-occupying unit overlapping this cell against the card's rules. Any rule
-    /// that fails rejects the planting; an empty cell always passes.
+    /// Checks the cell's terrain and each grid-occupying unit overlapping this cell against the
+    /// card's rules. Any rule that fails rejects the planting.
     /// </summary>
     bool 条件判断()
     {
@@ -37,26 +37,27 @@ public class UI_地图格子 : MonoBehaviourPun
             UI_卡牌放置 UI卡牌放置 = Find.DT战斗UI主属性().当前选择卡牌;
             List<GameObject> 单位集 = new List<GameObject>();
 
-            // Only 单位集1 is searched. Entries are not null-checked, so a destroyed unit left in the
-            // list would throw here.
+            // A grass-only card is rejected on a non-grass cell, empty or not.
+            if (UI卡牌放置.种植在任意格子上 == false && UI卡牌放置.种植在草地上 == true)
+            {
+                if (this.类型 != "草地")
+                {
+                    判断 = false;
+                }
+            }
+
+            // Both lists: the networked units register in 单位集1, the others by side. A unit
+            // destroyed since the lists were last cleared is skipped.
             单位集.AddRange(Find.DT游戏主属性().单位集1);
+            单位集.AddRange(Find.DT游戏主属性().单位集2);
 
             for (int i = 0; i < 单位集.Count; i++)
             {
+                if (!单位集[i]) continue;
                 Data_主属性_单位 data = 单位集[i].GetComponent<Data_主属性_单位>();
 
                 if (目标判断_占格单位(data))
                 {
-                    // A grass-only card is rejected on a non-grass cell only when some unit
-                    // already stands on it; an empty cell passes.
-                    if (UI卡牌放置.种植在任意格子上 == false && UI卡牌放置.种植在草地上 == true)
-                    {
-                        if (this.类型 != "草地")
-                        {
-                            判断 = false;
-                        }
-                    }
-
                     if (UI卡牌放置.种植在空格子上)
                     {
                         if (UI卡牌放置.种植在容器植物上)
@@ -92,11 +93,13 @@ public class UI_地图格子 : MonoBehaviourPun
         List<GameObject> 单位集 = new List<GameObject>();
 
         单位集.AddRange(Find.DT游戏主属性().单位集1);
+        单位集.AddRange(Find.DT游戏主属性().单位集2);
 
         GameObject PreObj = null;
 
         for (int i = 0; i < 单位集.Count; i++)
         {
+            if (!单位集[i]) continue;
             Data_主属性_单位 data = 单位集[i].GetComponent<Data_主属性_单位>();
 
             if (目标判断_占格单位(data))

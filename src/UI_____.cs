@@ -399,7 +399,7 @@ public class UI_关卡波数 : MonoBehaviour
 
     void 初始化旗帜()
     {
-        // Needs 一大波僵尸 to have at least 最大波数 entries. With 最大波数 1 the divisor below is 0.
+        // Needs 一大波僵尸 to have at least 最大波数 entries. With 最大波数 1 the divisor is kept at 1.
         for (int i = 0; i < 最大波数; i++)
         {
             if (一大波僵尸[i])
@@ -413,7 +413,7 @@ public class UI_关卡波数 : MonoBehaviour
                 Obj.transform.localScale = new Vector2(-transform.localScale.x * 0.5f, transform.localScale.y * 0.75f);
                 // Spreads flags from x=100 for wave 0 toward about x=-90 for the last wave.
                 // Example: 最大波数 5, i=2 gives 100-200*0.5*0.95 = 5.
-                rect.anchoredPosition = new Vector2(100 - 200 * ((float)i / (float)(最大波数 - 1)) * 0.95f, -15);
+                rect.anchoredPosition = new Vector2(100 - 200 * ((float)i / (float)Mathf.Max(最大波数 - 1, 1)) * 0.95f, -15);
             }
         }
     }

@@ -94,6 +94,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random

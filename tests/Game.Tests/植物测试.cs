@@ -24,7 +24,7 @@ public class 植物测试 : 玩法
         UI_阳光 阳光 = 全部<UI_阳光>().Single();
         Assert.Equal(25, 阳光.阳光值);
         Assert.Equal(0, 阳光.transform.position.y);
-        Assert.InRange(阳光.transform.position.x, -12.5f, -11.5f);
+        Assert.InRange(阳光.transform.position.x, -12.8f, -11.2f);
         Assert.Equal(250, 僵尸.生命值);
         Do("client 2");
         Assert.Empty(全部<UI_阳光>());
@@ -239,7 +239,7 @@ public class 植物测试 : 玩法
         Assert.False(豆芽);
         UI_阳光[] 阳光 = 全部<UI_阳光>();
         Assert.InRange(阳光.Length, 2, 4);
-        Assert.All(阳光, a => Assert.InRange(a.transform.position.x, -12.5f, -11.5f));
+        Assert.All(阳光, a => Assert.InRange(a.transform.position.x, -12.8f, -11.2f));
     }
 
     [Fact]
