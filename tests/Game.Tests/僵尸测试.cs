@@ -125,6 +125,9 @@ public class 僵尸测试 : 玩法
         种植(6, "格子3-1");
         var 园丁 = 放置("园丁僵尸", 4, 0);
         园丁.GetComponent<AI_单位行为_园丁僵尸>().技能冷却 = 14.9f;
+        var 无头 = 放置("园丁僵尸", 4, 4);
+        无头.生命值 = 80;
+        无头.GetComponent<AI_单位行为_园丁僵尸>().技能冷却 = 14.9f;
         Do("wait 3");
         Assert.Equal(new Vector3(-12, 0), 全部<AI_单位行为_杂草>().Single().transform.position);
     }

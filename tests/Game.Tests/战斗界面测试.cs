@@ -49,6 +49,7 @@ public class 选卡测试 : 玩法
         Assert.Equal(0, 游戏.GameSpeed);
         Do("click 卡_大嘴花");
         Assert.Equal("Obj_大嘴花", 卡槽[1]);
+        Assert.DoesNotContain("NullReferenceException", 日志);
     }
 }
 
@@ -117,7 +118,8 @@ public class 出卡种植测试 : 玩法
         Assert.False(槽(3).被点击);
         Assert.True(槽(3).冷却进度条组件.fillAmount > 0.9f);
         Assert.Equal(new Color(0, 0, 0, 0.25f), 槽(3).冷却覆盖组件.color);
-        Do("click 阳光卡牌框(Clone) 4", "click 格子2-3", "wait 0.05");
+        玩家.Find("格子2-5").GetComponent<UI_地图格子>().类型 = "水";
+        Do("click 阳光卡牌框(Clone) 4", "click 格子2-3", "click 格子2-5", "wait 0.05");
         Assert.Empty(单位("土豆地雷"));
         Assert.Equal(100, 战斗UI.阳光值);
         Assert.True(槽(4).被点击);
@@ -148,6 +150,11 @@ public class 出卡种植测试 : 玩法
         Do("click 阳光卡牌框(Clone) 3", "click 格子2-3", "wait 0.05", "click 铲子", "click 格子2-3", "wait 0.05");
         Assert.Empty(单位("坚果墙"));
         Assert.NotNull(玩家.Find("铲子效果(Clone)"));
+        var 坚果墙 = 放置("坚果墙", 0, -4, 1);
+        Do("wait 0.02");
+        Object.Destroy(坚果墙.gameObject);
+        Do("wait 0.02", "click 阳光卡牌框(Clone) 4", "click 格子2-3", "wait 0.05");
+        Assert.Single(单位("土豆地雷"));
     }
 
     [Fact]

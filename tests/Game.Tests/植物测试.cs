@@ -31,13 +31,14 @@ public class 植物测试 : 玩法
     }
 
     [Theory]
-    [InlineData(2, false)]
-    [InlineData(3, true)]
-    public void 豌豆射手_打中同行的敌人_寒冰豌豆还冰冻(int 槽, bool 冰冻)
+    [InlineData(2, false, "普通僵尸")]
+    [InlineData(3, true, "普通僵尸")]
+    [InlineData(2, false, "旗帜僵尸")]
+    public void 豌豆射手_打中同行的敌人_寒冰豌豆还冰冻(int 槽, bool 冰冻, string 名称)
     {
         开战(联机);
         种植(槽, "格子3-2");
-        var 僵尸 = 放置("普通僵尸", 0, 0);
+        var 僵尸 = 放置(名称, 0, 0);
         Do("wait 3");
         Assert.Equal(250, 僵尸.生命值);
         Assert.Equal(冰冻, 僵尸.状态.Contains("冰冻"));
@@ -78,14 +79,15 @@ public class 植物测试 : 玩法
     }
 
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void 土豆地雷_装填后才炸_炸完自己消失(bool 装填)
+    [InlineData(true, "普通僵尸")]
+    [InlineData(false, "普通僵尸")]
+    [InlineData(true, "旗帜僵尸")]
+    public void 土豆地雷_装填后才炸_炸完自己消失(bool 装填, string 名称)
     {
         开战(联机);
         var 地雷 = 种植(5, "格子3-5");
         if (装填) 脚本<AI_单位行为_土豆地雷>(地雷).攻击冷却 = 9.9f;
-        var 僵尸 = 放置("普通僵尸", -5.5f, 0);
+        var 僵尸 = 放置(名称, -5.5f, 0);
         Do("wait 3");
         Assert.Equal(装填, 僵尸.生命值 <= 0);
         Assert.Equal(装填, !地雷);
@@ -100,8 +102,9 @@ public class 植物测试 : 玩法
         var 铁桶 = 放置("铁桶僵尸", -2, 0);
         var 邻行 = 放置("普通僵尸", -6, 4);
         var 远处 = 放置("普通僵尸", 4, 0);
+        var 波次 = 放置("旗帜僵尸", -4, -2);
         Do("wait 2.5");
-        Assert.True(铁桶.生命值 <= 0 && 邻行.生命值 <= 0);
+        Assert.True(铁桶.生命值 <= 0 && 邻行.生命值 <= 0 && 波次.生命值 <= 0);
         Assert.Equal(270, 远处.生命值);
         Assert.Equal(4000, 己方.生命值);
         Assert.False(樱桃);

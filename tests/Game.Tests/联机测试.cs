@@ -80,7 +80,7 @@ public class 战斗房间测试 : 玩法
         双人对战();
         选卡开战("向日葵", "豌豆射手", "坚果墙", "土豆地雷", "樱桃炸弹", "西瓜投手");
         Do("client 2");
-        选卡开战("普通僵尸", "路障僵尸", "铁桶僵尸", "坚果墙", "向日葵", "豌豆射手");
+        选卡开战("普通僵尸", "路障僵尸", "铁桶僵尸", "坚果墙", "向日葵", "豌豆田");
     }
 
     Data_主属性_单位[] 单位(int n, string 名称)
@@ -124,5 +124,9 @@ public class 战斗房间测试 : 玩法
         Assert.Equal((new Vector3(-6, 2), 1, 1f), (坚果墙[0].transform.position, 坚果墙[0].阵营, 坚果墙[0].方向));
         Assert.Equal((new Vector3(8, -2), 2, -1f), (坚果墙[1].transform.position, 坚果墙[1].阵营, 坚果墙[1].方向));
         Assert.Equal(100, 战斗UI.阳光值);
+        Do("click 阳光卡牌框(Clone) 6", "click 格子3-8", "wait 5.1", "click 阳光卡牌框(Clone) 6", "click 格子3-8", "wait 0.1");
+        Assert.Single(单位(2, "豌豆田"));
+        Do("click 铲子", "click 格子3-8", "wait 0.1");
+        Assert.Empty(单位(2, "豌豆田"));
     }
 }
