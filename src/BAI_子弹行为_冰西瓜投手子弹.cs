@@ -59,20 +59,20 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
 
             if (Data.目标)
             {
-                bool a = false;
+                bool 速度方向是否正确 = false;
 
                 if (Data.方向 > 0)
                 {
-                    a = Data.目标.transform.position.x > transform.position.x;
+                    速度方向是否正确 = Data.目标.transform.position.x > transform.position.x;
                 }
                 else
                 {
-                    a = Data.目标.transform.position.x < transform.position.x;
+                    速度方向是否正确 = Data.目标.transform.position.x < transform.position.x;
                 }
 
                 // Speed only changes while the target is still ahead. For example, a gap of 3 with
                 // 0.5 s left gives a speed of 6.
-                if (a && 时间 > 0)
+                if (速度方向是否正确 && 时间 > 0)
                 {
                     Data.移动速度 = Mathf.Abs(Data.目标.transform.position.x - transform.position.x) / 时间;
                 }
@@ -139,23 +139,23 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
                                     // The freeze sound only plays for units that are not already
                                     // frozen, but the freeze status is applied again to refresh it
                                     // either way.
-                                    bool go = false;
+                                    bool 是否冰冻 = false;
 
                                     for (int t = 0; t < unit.状态.Count; t++)
                                     {
                                         if (unit.状态[t] == "冰冻")
                                         {
-                                            go = true;
+                                            是否冰冻 = true;
                                             break;
                                         }
                                         else if (unit.状态[t] == "冻结")
                                         {
-                                            go = true;
+                                            是否冰冻 = true;
                                             break;
                                         }
                                     }
 
-                                    if (!go)
+                                    if (!是否冰冻)
                                     {
                                         if (冻结音效.Count > 0)
                                         {
@@ -304,23 +304,23 @@ public class BAI_子弹行为_冰西瓜投手子弹 : MonoBehaviour
                     {
                         if (!data.无法冰冻)
                         {
-                            bool go = false;
+                            bool 是否冰冻 = false;
 
                             for (int i = 0; i < data.状态.Count; i++)
                             {
                                 if (data.状态[i] == "冰冻")
                                 {
-                                    go = true;
+                                    是否冰冻 = true;
                                     break;
                                 }
                                 else if (data.状态[i] == "冻结")
                                 {
-                                    go = true;
+                                    是否冰冻 = true;
                                     break;
                                 }
                             }
 
-                            if (!go)
+                            if (!是否冰冻)
                             {
                                 if (冻结音效.Count > 0)
                                 {

@@ -91,23 +91,23 @@ public class BAI_子弹行为_寒冰豌豆射手子弹 : MonoBehaviour
 
                     if (!data.无法冰冻)
                     {
-                        bool go = false;
+                        bool 是否冰冻 = false;
 
                         for (int i = 0; i < data.状态.Count; i++)
                         {
                             if (data.状态[i] == "冰冻")
                             {
-                                go = true;
+                                是否冰冻 = true;
                                 break;
                             }
                             else if (data.状态[i] == "冻结")
                             {
-                                go = true;
+                                是否冰冻 = true;
                                 break;
                             }
                         }
 
-                        if (!go)
+                        if (!是否冰冻)
                         {
                             if (冻结音效.Count > 0)
                             {

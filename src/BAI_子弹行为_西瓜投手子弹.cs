@@ -58,9 +58,9 @@ public class BAI_子弹行为_西瓜投手子弹 : MonoBehaviourPun {
 
 		}
 		if (!击中) {
-			bool 判断MISS = false;
+			bool 清除溅射 = false;
 			if (Data.目标 && Data.目标.GetComponent<Data_主属性_单位> ().消除溅射) {
-				判断MISS = true;
+				清除溅射 = true;
 			}
 			if (Data.生命值 <= 0) {
 				击中 = true;
@@ -68,7 +68,7 @@ public class BAI_子弹行为_西瓜投手子弹 : MonoBehaviourPun {
 				if (攻击音效.Count > 0) {
 					AudioPlay.Play (攻击音效 [Random.Range (0, 攻击音效.Count)]);
 				}
-				if (!判断MISS) {
+				if (!清除溅射) {
 					List<GameObject> 单位池 = new List<GameObject> ();
 
 					// Both lists, whatever the shot's 阵营: the networked units register in 单位集1,

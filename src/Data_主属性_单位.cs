@@ -196,7 +196,7 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
         string 伤害类型 = (string)obj[2];
         bool 防具穿透 = (bool)obj[3];
 
-        float 标签防具伤害值 = 0;
+        float 防具伤害值 = 0;
         if (!防具穿透)
         {
             if (防具生命值 > 0)
@@ -205,12 +205,12 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
                 // to the armour and 20 to health.
                 if (防具生命值 > 伤害值)
                 {
-                    标签防具伤害值 = 伤害值;
+                    防具伤害值 = 伤害值;
                     伤害值 = 0;
                 }
                 else
                 {
-                    标签防具伤害值 = 防具生命值;
+                    防具伤害值 = 防具生命值;
                     伤害值 -= 防具生命值;
                 }
 
@@ -230,7 +230,7 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
 
         // Armour and health loss are computed locally, then applied on every client through an RPC
         // so all copies agree.
-        photonView.RPC("伤害响应S", RpcTarget.All, 伤害值, 标签防具伤害值);
+        photonView.RPC("伤害响应S", RpcTarget.All, 伤害值, 防具伤害值);
     }
     [PunRPC]
     void 伤害响应S(float 伤害值, float 防具伤害)
@@ -247,7 +247,7 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
         string 状态类型 = (string)obj[0];
         float 持续时间 = (float)obj[1];
 
-        bool 为新增 = false;
+        bool 已存在 = false;
         for (int i = 0; i < 状态.Count; i++)
         {
             if (状态[i] == 状态类型)
@@ -258,11 +258,11 @@ public class Data_主属性_单位 : MonoBehaviourPun, IPunObservable
                 {
                     状态时间[i] = 持续时间;
                 }
-                为新增 = true;
+                已存在 = true;
             }
         }
 
-        if (!为新增)
+        if (!已存在)
         {
             状态.Add(状态类型);
             状态时间.Add(持续时间);
