@@ -10,12 +10,12 @@ public class Data_主属性_游戏主属性 : MonoBehaviour
     public float 搜索数;
     public float 搜索数2;
 
+    public float 过界上限 = 26;
+
     /// <summary>
     /// Holds units that are tracked for targeting; 序号 is the index a unit had here when it was
     /// added.
     /// </summary>
-    public float 过界上限 = 26;
-
     public List<GameObject>  单位集1 = new List<GameObject>();
     public List<GameObject>  单位集2 = new List<GameObject>();
     public List<GameObject> 地图格子集 = new List<GameObject>();

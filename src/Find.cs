@@ -7,15 +7,13 @@ public class Find
     {
         // This searches for the tagged object on every call and throws if no object has the tag.
         GameObject 标签物体 = GameObject.FindGameObjectWithTag("游戏主属性");
-        Data_主属性_游戏主属性 拾取数据 = 标签物体.GetComponent<Data_主属性_游戏主属性>();
-        return 拾取数据;
+        return 标签物体.GetComponent<Data_主属性_游戏主属性>();
     }
 
     //游戏战斗UI属性
     public static Data_主属性_战斗UI主属性 DT战斗UI主属性()
     {
         GameObject 标签物体 = GameObject.FindGameObjectWithTag("战斗UI主属性");
-        Data_主属性_战斗UI主属性 拾取数据 = 标签物体.GetComponent<Data_主属性_战斗UI主属性>();
-        return 拾取数据;
+        return 标签物体.GetComponent<Data_主属性_战斗UI主属性>();
     }
 }

@@ -18,7 +18,7 @@ public class Send传递参数
         目标单位.SendMessage("伤害响应", 信息, SendMessageOptions.DontRequireReceiver);
     }
 
-    //单位附加状态传递函数，在单位Data脚本通过附加状态响应函数返回
+    //单位附加状态传递函数，在单位Data脚本通过状态响应函数返回
     public static void 状态附加响应(GameObject 目标单位, string 类型, float 时间)
     {
         object[] 信息 = new object[2] { 类型, 时间 };

@@ -58,10 +58,8 @@ public class UI_卡牌放置 : MonoBehaviourPun
         if (生成单位 && 生成单位.name == "Obj_向日葵")
         {
             int 数量 = 0;
-            List<GameObject> 单位集 = new List<GameObject>();
-
             // Only list 1 is searched, so the filter on side applies only within that list.
-            单位集 = Find.DT游戏主属性().单位集1;
+            List<GameObject> 单位集 = Find.DT游戏主属性().单位集1;
 
             for (int i = 0; i < 单位集.Count; i++)
             {
