@@ -257,13 +257,13 @@ public class AI_单位行为_园丁僵尸 : MonoBehaviour {
 		if (技能冷却 >= 技能冷却上限 && Data.生命值 > Data.生命值临界点 && !Data.无法攻击) {
 			技能冷却 = 0;
 
-			List<GameObject> List1 = Find.DT游戏主属性().地图格子集;
-			for( int i =0;i<List1.Count;i++){
+			List<GameObject> 格子集 = Find.DT游戏主属性().地图格子集;
+			for( int i =0;i<格子集.Count;i++){
 
 				// A cell is free only if no living, solid unit with 占格 set sits within 0.5 of its
 				// centre, counting both sides.
-				if( 目标判断_地图格子(List1[i]) == true && 查找占格目标_占格单位(List1[i].transform) == false){
-					目标点 = List1[i].transform.position;
+				if( 目标判断_地图格子(格子集[i]) == true && 查找占格目标_占格单位(格子集[i].transform) == false){
+					目标点 = 格子集[i].transform.position;
 					Data.当前动画 = "splle";
 					技能冷却 = 0;
 					break;
@@ -324,16 +324,16 @@ public class AI_单位行为_园丁僵尸 : MonoBehaviour {
 			}
 			// The target cell is searched again at release, since cells may have filled during the
 			// throw windup.
-			GameObject[] FFF = GameObject.FindGameObjectsWithTag("地图格子");
-			for( int i =0; i < FFF.Length; i ++){
-				if( 目标判断_地图格子(FFF[i]) == true && 查找占格目标_占格单位(FFF[i].transform) == false){
-					目标点 = FFF[i].transform.position;
+			GameObject[] 格子组 = GameObject.FindGameObjectsWithTag("地图格子");
+			for( int i =0; i < 格子组.Length; i ++){
+				if( 目标判断_地图格子(格子组[i]) == true && 查找占格目标_占格单位(格子组[i].transform) == false){
+					目标点 = 格子组[i].transform.position;
 					break;
 				}
 			}
-			GameObject aa = Instantiate(子弹, new Vector2(transform.position.x + 0.2f * Data.尺寸  * Data.方向 , transform.position.y ), Quaternion.identity);
-			Data_主属性_子弹 data = aa.GetComponent<Data_主属性_子弹>();
-			BAI_子弹行为_园丁僵尸子弹 dataAI = aa.GetComponent<BAI_子弹行为_园丁僵尸子弹>();
+			GameObject 子弹物体 = Instantiate(子弹, new Vector2(transform.position.x + 0.2f * Data.尺寸  * Data.方向 , transform.position.y ), Quaternion.identity);
+			Data_主属性_子弹 data = 子弹物体.GetComponent<Data_主属性_子弹>();
+			BAI_子弹行为_园丁僵尸子弹 dataAI = 子弹物体.GetComponent<BAI_子弹行为_园丁僵尸子弹>();
 			data.高度 = Data.高度 + 3.5f * Data.尺寸;
 			// Horizontal speed scales with distance, e.g. 4 units away gives 3 per second, so
 			// flight time stays about the same for any cell.

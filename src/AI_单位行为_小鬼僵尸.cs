@@ -122,8 +122,7 @@ public class AI_单位行为_小鬼僵尸 : MonoBehaviour {
     }
     //动画帧速度
     void 动画速度(){
-        string p = 播放动画;
-        switch(p){
+        switch(播放动画){
             case "stand":Data.Arm.animation.timeScale = Random.Range(0.7f, 1.3f) *Data.全局速度 *Data.移动速度* Find.DT游戏主属性().GameSpeed;break;
             case "walk":Data.Arm.animation.timeScale = Random.Range(0.9f, 1.1f) *Data.全局速度 *Data.移动速度* Find.DT游戏主属性().GameSpeed;break;
             case "run":Data.Arm.animation.timeScale = Random.Range(0.9f, 1.1f) *Data.全局速度 *Data.移动速度* Find.DT游戏主属性().GameSpeed;break;

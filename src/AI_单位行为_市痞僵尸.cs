@@ -104,8 +104,7 @@ public class AI_单位行为_市痞僵尸 : MonoBehaviourPun {
     }
     //动画帧速度
     void 动画速度(){
-        string p = 播放动画;
-        switch(p){
+        switch(播放动画){
             case "stand":Data.Arm.animation.timeScale =Data.全局速度 *Data.移动速度* Find.DT游戏主属性().GameSpeed;break;
             case "walk":Data.Arm.animation.timeScale =Data.全局速度 *Data.移动速度 * 0.6f* Find.DT游戏主属性().GameSpeed;break;
             case "attack":Data.Arm.animation.timeScale = Data.全局速度 *Data.攻击速度* Find.DT游戏主属性().GameSpeed;break;

@@ -469,8 +469,7 @@ public class AI_单位行为_报纸僵尸 : MonoBehaviour
     void 自定义事件(string type, EventObject eventObject)
     {
         //获取动画数据
-        string i = eventObject.name;
-        switch (i)
+        switch (eventObject.name)
         {
             // WALK events set the stride multiplier at different points of the walk cycle, so
             // motion follows the feet.

@@ -114,7 +114,7 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
             播放动画 = Data.当前动画;
 
             // Units holding an item use the clip variant with the "_t" suffix, e.g. "walk" becomes
-            // "walk_t0"; otherwise "walk0". The fade time of 0 switches instantly.
+            // "walk_t0"; otherwise "walk0".
             if (Data.手持物品)
             {
                 Data.Arm.animation.FadeIn(播放动画 + "_t" + 0, -1, -1, 0, null);            //淡出动画1（动作，1，层级，？，组，标准）
@@ -185,21 +185,21 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
             }
 
             // Both lists: the networked units register in 单位集1, the others by side.
-            List<GameObject> basedata = new List<GameObject>();                         //缓存列表
-            basedata.AddRange(Find.DT游戏主属性().单位集1);
-            basedata.AddRange(Find.DT游戏主属性().单位集2);
+            List<GameObject> 单位集 = new List<GameObject>();                         //缓存列表
+            单位集.AddRange(Find.DT游戏主属性().单位集1);
+            单位集.AddRange(Find.DT游戏主属性().单位集2);
 
             // Each candidate that passes 判断目标 and is nearer than the current target replaces it,
             // so after the loop 目标 is the nearest valid unit in range. Destroyed entries compare
             // false in Unity and are skipped.
-            for (int i = 0; i < basedata.Count; i++)
+            for (int i = 0; i < 单位集.Count; i++)
             {
-                if (basedata[i])
+                if (单位集[i])
                 {
-                    Data_主属性_单位 evedata = basedata[i].GetComponent<Data_主属性_单位>();            //获得单位
-                    if (判断目标(evedata) == true && 距离比较(evedata) == true)
+                    Data_主属性_单位 单位数据 = 单位集[i].GetComponent<Data_主属性_单位>();            //获得单位
+                    if (判断目标(单位数据) == true && 距离比较(单位数据) == true)
                     {
-                        Data.目标 = basedata[i];
+                        Data.目标 = 单位集[i];
                     }
                 }
             }
@@ -234,14 +234,14 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
                 // Spawns a flying copy of the lost arm from the shoulder height (2 size units up)
                 // that lands back at the zombie's own ground line.
                 GameObject particle1 = Instantiate(掉落物, transform.position, Quaternion.identity);                                //胳膊消失效果生成
-                XG_效果_飞物 计算器1 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 计算器1
-                计算器1.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_胳膊[Random.Range(0, 飞物_胳膊.Count)];                 //胳膊飞出效果
+                XG_效果_飞物 飞物 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 飞物
+                飞物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_胳膊[Random.Range(0, 飞物_胳膊.Count)];                 //胳膊飞出效果
                 particle1.transform.position = new Vector2(transform.position.x, transform.position.y + 2.0f * Data.尺寸);           //胳膊位置
-                计算器1.落点Y = transform.position.y;                                                                             //胳膊消失地面深度
-                计算器1.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
-                计算器1.Y速度 = Random.Range(0.0f, 2.0f);                                                                         //随机上下飞行
-                计算器1.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
-                计算器1.影子.localScale = new Vector2(Data.尺寸 * 6, Data.尺寸 * 3);                                               //角色影子大小
+                飞物.落点Y = transform.position.y;                                                                             //胳膊消失地面深度
+                飞物.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
+                飞物.Y速度 = Random.Range(0.0f, 2.0f);                                                                         //随机上下飞行
+                飞物.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
+                飞物.影子.localScale = new Vector2(Data.尺寸 * 6, Data.尺寸 * 3);                                               //角色影子大小
             }
         }
 
@@ -266,14 +266,14 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
             if (飞物_头部.Count > 0)
             {
                 GameObject particle1 = Instantiate(掉落物, transform.position, Quaternion.identity);                                //头部消失效果生成
-                XG_效果_飞物 计算器1 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 计算器1
-                计算器1.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_头部[Random.Range(0, 飞物_头部.Count)];                 //头部飞出效果
+                XG_效果_飞物 飞物 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 飞物
+                飞物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_头部[Random.Range(0, 飞物_头部.Count)];                 //头部飞出效果
                 particle1.transform.position = new Vector2(transform.position.x, transform.position.y + 4.4f * Data.尺寸);         //头部位置
-                计算器1.落点Y = transform.position.y;                                                                             //头部消失地面深度
-                计算器1.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
-                计算器1.Y速度 = Random.Range(4.0f, 8.0f);                                                                         //随机上下飞行
-                计算器1.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
-                计算器1.影子.localScale = new Vector2(Data.尺寸 * 12, Data.尺寸 * 4);                                              //角色影子大小
+                飞物.落点Y = transform.position.y;                                                                             //头部消失地面深度
+                飞物.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
+                飞物.Y速度 = Random.Range(4.0f, 8.0f);                                                                         //随机上下飞行
+                飞物.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
+                飞物.影子.localScale = new Vector2(Data.尺寸 * 12, Data.尺寸 * 4);                                              //角色影子大小
             }
         }
 
@@ -325,14 +325,14 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
                 if (飞物_路障.Count > 0)
                 {
                     GameObject particle1 = Instantiate(掉落物, transform.position, Quaternion.identity);                                //路障消失效果生成
-                    XG_效果_飞物 计算器1 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 计算器1
-                    计算器1.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_路障[Random.Range(0, 飞物_路障.Count)];                 //路障飞出效果
+                    XG_效果_飞物 飞物 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 飞物
+                    飞物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_路障[Random.Range(0, 飞物_路障.Count)];                 //路障飞出效果
                     particle1.transform.position = new Vector2(transform.position.x, transform.position.y + 4.4f * Data.尺寸);         //路障位置
-                    计算器1.落点Y = transform.position.y;                                                                             //路障消失地面深度
-                    计算器1.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
-                    计算器1.Y速度 = Random.Range(4.0f, 8.0f);                                                                         //随机上下飞行
-                    计算器1.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
-                    计算器1.影子.localScale = new Vector2(Data.尺寸 * 12 , Data.尺寸 * 4);                                              //角色影子大小
+                    飞物.落点Y = transform.position.y;                                                                             //路障消失地面深度
+                    飞物.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
+                    飞物.Y速度 = Random.Range(4.0f, 8.0f);                                                                         //随机上下飞行
+                    飞物.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
+                    飞物.影子.localScale = new Vector2(Data.尺寸 * 12 , Data.尺寸 * 4);                                              //角色影子大小
                 }
             }
         }
@@ -370,14 +370,14 @@ public class AI_单位行为_普通僵尸 : MonoBehaviourPun
                 if (飞物_铁桶.Count > 0)
                 {
                     GameObject particle1 = Instantiate(掉落物, transform.position, Quaternion.identity);                                //铁桶消失效果生成
-                    XG_效果_飞物 计算器1 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 计算器1
-                    计算器1.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_铁桶[Random.Range(0, 飞物_铁桶.Count)];                 //铁桶飞出效果
+                    XG_效果_飞物 飞物 = particle1.GetComponent<XG_效果_飞物>();                                                      //获取XG_效果_飞物 飞物
+                    飞物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_铁桶[Random.Range(0, 飞物_铁桶.Count)];                 //铁桶飞出效果
                     particle1.transform.position = new Vector2(transform.position.x, transform.position.y + 4.4f * Data.尺寸);         //铁桶位置
-                    计算器1.落点Y = transform.position.y;                                                                             //铁桶消失地面深度
-                    计算器1.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
-                    计算器1.Y速度 = Random.Range(4.0f, 8.0f);                                                                         //随机上下飞行
-                    计算器1.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
-                    计算器1.影子.localScale = new Vector2(Data.尺寸 * 12 , Data.尺寸 * 4);                                              //角色影子大小
+                    飞物.落点Y = transform.position.y;                                                                             //铁桶消失地面深度
+                    飞物.X速度 = Random.Range(-6.0f, 6.0f);                                                                        //随机左右飞行
+                    飞物.Y速度 = Random.Range(4.0f, 8.0f);                                                                         //随机上下飞行
+                    飞物.掉落物.localScale = new Vector2(Data.尺寸 * Data.方向 * 0.5f, Data.尺寸 * 0.5f);                           //同角色大小
+                    飞物.影子.localScale = new Vector2(Data.尺寸 * 12 , Data.尺寸 * 4);                                              //角色影子大小
                 }
             }
 

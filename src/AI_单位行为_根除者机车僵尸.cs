@@ -145,26 +145,26 @@ public class AI_单位行为_根除者机车僵尸 : MonoBehaviour
                 Data.目标 = null;
             }
 
-            List<GameObject> basedata = new List<GameObject>();                         //缓存列表
+            List<GameObject> 单位集 = new List<GameObject>();                         //缓存列表
 
             // Searches the opposing side's list; the new list is replaced by the shared list.
             if (Data.阵营 == 1)
             {
-                basedata = Find.DT游戏主属性().单位集2;
+                单位集 = Find.DT游戏主属性().单位集2;
             }
             if (Data.阵营 == 2)
             {
-                basedata = Find.DT游戏主属性().单位集1;
+                单位集 = Find.DT游戏主属性().单位集1;
             }
 
-            for (int i = 0; i < basedata.Count; i++)
+            for (int i = 0; i < 单位集.Count; i++)
             {
-                if (basedata[i])
+                if (单位集[i])
                 {
-                    Data_主属性_单位 evedata = basedata[i].GetComponent<Data_主属性_单位>();            //获得单位
-                    if (判断目标(evedata) == true && 距离比较(evedata) == true)
+                    Data_主属性_单位 单位数据 = 单位集[i].GetComponent<Data_主属性_单位>();            //获得单位
+                    if (判断目标(单位数据) == true && 距离比较(单位数据) == true)
                     {
-                        Data.目标 = basedata[i];
+                        Data.目标 = 单位集[i];
                     }
                 }
             }

@@ -149,32 +149,32 @@ public class AI_单位行为_死神僵尸 : MonoBehaviour
         if (Data.当前动画 != 播放动画)
         {
             播放动画 = Data.当前动画;
-            int playTimes = 0;
+            int 动画数量 = 0;
 
             switch (播放动画)
             {
                 case "stand":
-                    playTimes = 1;
+                    动画数量 = 1;
                     break;
 
                 case "walk":
-                    playTimes = 1;
+                    动画数量 = 1;
                     break;
 
                 case "attack":
-                    playTimes = 1;
+                    动画数量 = 1;
                     break;
 
                 case "death":
-                    playTimes = 1;
+                    动画数量 = 1;
                     break;
             }
 
-            // Random.Range(int,int) excludes the maximum, so with playTimes of 1 the result is
+            // Random.Range(int,int) excludes the maximum, so with 动画数量 of 1 the result is
             // always 0 and the clip played is the name followed by "0", for example "walk0".
-            playTimes = Random.Range(0, playTimes);
+            动画数量 = Random.Range(0, 动画数量);
 
-            Data.Arm.animation.FadeIn(播放动画 + playTimes, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data.Arm.animation.FadeIn(播放动画 + 动画数量, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
     }
     void 动画速度()

@@ -64,7 +64,7 @@ public class AI_单位行为_铁栅门 : MonoBehaviourPun
 
                 // While hurt, the offset eases to 0 instead of 0.1. Lerping at 0.7 per frame gives
                 // a quick recoil toward the carrier.
-                float t = 0.1f;
+                float 偏转点 = 0.1f;
 
                 if (Data.状态.Count > 0)
                 {
@@ -72,13 +72,13 @@ public class AI_单位行为_铁栅门 : MonoBehaviourPun
                     {
                         if (Data.状态[i] == "受伤")
                         {
-                            t = 0;
+                            偏转点 = 0;
                             break;
                         }
                     }
                 }
 
-                偏转距离 = Mathf.Lerp(偏转距离, t, 0.7f);
+                偏转距离 = Mathf.Lerp(偏转距离, 偏转点, 0.7f);
 
                 if (ZData.当前动画 == "attack")
                 {
@@ -162,12 +162,12 @@ public class AI_单位行为_铁栅门 : MonoBehaviourPun
 
                 if (飞物_铁栅门.Count > 0)
                 {
-                    GameObject main = Instantiate(掉落物, transform.position, Quaternion.identity);
-                    XG_效果_飞物 效果飞物 = main.GetComponent<XG_效果_飞物>();
+                    GameObject 飞物obj = Instantiate(掉落物, transform.position, Quaternion.identity);
+                    XG_效果_飞物 效果飞物 = 飞物obj.GetComponent<XG_效果_飞物>();
 
                     效果飞物.掉落物.GetComponent<SpriteRenderer>().sprite = 飞物_铁栅门[Random.Range(0, 飞物_铁栅门.Count)];
 
-                    main.transform.position = new Vector2(transform.position.x, transform.position.y + Data.高度 + 1.2f * Data.尺寸);
+                    飞物obj.transform.position = new Vector2(transform.position.x, transform.position.y + Data.高度 + 1.2f * Data.尺寸);
 
                     效果飞物.落点Y = transform.position.y;
                     效果飞物.X速度 = Random.Range(-6f, 6f);
