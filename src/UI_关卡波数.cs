@@ -77,8 +77,8 @@ public class UI_关卡波数 : MonoBehaviour
             进度条进度 = GameObject.FindGameObjectWithTag("进度条进度").GetComponent<Image>();
             // Spawn points come from tagged objects; with none found, 出兵位置 is empty and spawning
             // would index past its end.
-            GameObject[] 出兵位置数量 = GameObject.FindGameObjectsWithTag("僵尸出兵点");
-            出兵位置 = new Transform[出兵位置数量.Length];
+            GameObject[] 出兵点物体 = GameObject.FindGameObjectsWithTag("僵尸出兵点");
+            出兵位置 = new Transform[出兵点物体.Length];
             胜利界面 = GameObject.FindGameObjectWithTag("胜利界面");
 
             if (胜利界面)
@@ -91,9 +91,9 @@ public class UI_关卡波数 : MonoBehaviour
                 总进度条.SetActive(false);
             }
 
-            for (int i = 0; i < 出兵位置数量.Length; i++)
+            for (int i = 0; i < 出兵点物体.Length; i++)
             {
-                出兵位置[i] = 出兵位置数量[i].transform;
+                出兵位置[i] = 出兵点物体[i].transform;
             }
 
             // Flags are parented to 总进度条, so the bar must be found first.
@@ -111,7 +111,7 @@ public class UI_关卡波数 : MonoBehaviour
     {
         // Win needs three things together: all waves started, no living non-grid unit left on this
         // side, and nothing left to spawn this wave.
-        if (当前波数 >= 最大波数 && 被消灭判断() == false && 出兵完毕判断() == false)
+        if (当前波数 >= 最大波数 && 存活判断() == false && 剩余出兵判断() == false)
         {
             // GameSpeed 1 acts as a once-only guard: setting it to 0 stops the win sound and
             // screen from repeating every frame.
@@ -139,7 +139,7 @@ public class UI_关卡波数 : MonoBehaviour
 
                     // Once this side has no living non-grid unit, the wait is skipped and the next
                     // wave starts on the next frame.
-                    if (当前波数 >= 0 && 被消灭判断() == false)
+                    if (当前波数 >= 0 && 存活判断() == false)
                     {
                         时间 = 时间上限[当前波数];
                     }
@@ -378,9 +378,9 @@ public class UI_关卡波数 : MonoBehaviour
                 出兵间隔 += Time.deltaTime * Find.DT游戏主属性().GameSpeed;
             }
 
-            // Spawning ends once every count for this wave reaches zero; the name 出兵完毕判断 returns
+            // Spawning ends once every count for this wave reaches zero; 剩余出兵判断 returns
             // true while any remain.
-            if (当前波数 >= 0 && 出兵完毕判断() == false)
+            if (当前波数 >= 0 && 剩余出兵判断() == false)
             {
                 出兵中 = false;
             }
@@ -393,7 +393,7 @@ public class UI_关卡波数 : MonoBehaviour
         {
             // Offset by 2 so the bar already shows some fill before wave 0. Example: 最大波数 4, wave
             // -1 gives 1/6 and wave 4 gives 6/6. Lerp at 0.1 per frame eases toward the target.
-            进度条进度.fillAmount = Mathf.Lerp(进度条进度.fillAmount, (float)(当前波数 + 2) / (float)(最大波数 + 2), 0.1f);
+            进度条进度.fillAmount = Mathf.Lerp(进度条进度.fillAmount, (float)(当前波数 + 2) / (最大波数 + 2), 0.1f);
         }
     }
 
@@ -413,12 +413,12 @@ public class UI_关卡波数 : MonoBehaviour
                 Obj.transform.localScale = new Vector2(-transform.localScale.x * 0.5f, transform.localScale.y * 0.75f);
                 // Spreads flags from x=100 for wave 0 toward about x=-90 for the last wave.
                 // Example: 最大波数 5, i=2 gives 100-200*0.5*0.95 = 5.
-                rect.anchoredPosition = new Vector2(100 - 200 * ((float)i / (float)Mathf.Max(最大波数 - 1, 1)) * 0.95f, -15);
+                rect.anchoredPosition = new Vector2(100 - 200 * ((float)i / Mathf.Max(最大波数 - 1, 1)) * 0.95f, -15);
             }
         }
     }
 
-    bool 出兵完毕判断()
+    bool 剩余出兵判断()
     {
         // True when any type still has units to spawn in the current wave; arrays shorter than the
         // index count as finished.
@@ -502,7 +502,7 @@ public class UI_关卡波数 : MonoBehaviour
     /// True while this side's list holds at least one living unit that does not occupy a grid cell.
     /// Destroyed entries are skipped.
     /// </summary>
-    bool 被消灭判断()
+    bool 存活判断()
     {
         bool 判断 = false;
 

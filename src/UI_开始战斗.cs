@@ -28,18 +28,18 @@ public class UI_开始战斗 : MonoBehaviour
         // runs every frame.
         List<UI_卡牌放置> 阳光卡牌框组 = Find.DT战斗UI主属性().阳光卡牌框组;
 
-        bool 为满 = false;
+        bool 有空位 = false;
         for (int i = 0; i < 阳光卡牌框组.Count; i++)
         {
             if (!阳光卡牌框组[i].生成单位)
             {
                 // The flag is set when an empty slot is found, so one empty slot is enough to
                 // disable the button.
-                为满 = true;
+                有空位 = true;
                 break;
             }
         }
-        if (为满)
+        if (有空位)
         {
             button.interactable = false;
         }

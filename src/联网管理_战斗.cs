@@ -9,11 +9,11 @@ public class 联网管理_战斗 : MonoBehaviourPunCallbacks
     }
     private void Update() {
         if (PhotonNetwork.InRoom) {
-            Photon.Realtime.Player[] i = PhotonNetwork.PlayerList;
+            Photon.Realtime.Player[] players = PhotonNetwork.PlayerList;
             // Names are shown only once both players are present, in PlayerList order.
-            if (i.Length >= 2) {
-                名字1.text = i[0].NickName;
-                名字2.text = i[1].NickName;
+            if (players.Length >= 2) {
+                名字1.text = players[0].NickName;
+                名字2.text = players[1].NickName;
             }
         }
     }
