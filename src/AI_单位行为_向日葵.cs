@@ -31,20 +31,20 @@ public class AI_单位行为_向日葵 : MonoBehaviourPun
     void Start()
     {
         //定时搜索目标
-        Data_主属性_游戏主属性 标签物体 = Find.DT游戏主属性();
+        Data_主属性_游戏主属性 游戏主属性 = Find.DT游戏主属性();
         // The first search delay comes from a shared counter, so the searches of different
         // sunflowers are staggered rather than all landing on the same frame.
-        InvokeRepeating("搜索目标", 标签物体.搜索数2, 标签物体.搜索间隔2);
-        标签物体.搜索数2 += Time.deltaTime;
+        InvokeRepeating("搜索目标", 游戏主属性.搜索数2, 游戏主属性.搜索间隔2);
+        游戏主属性.搜索数2 += Time.deltaTime;
         // The counter wraps back to 0 once it passes the interval.
-        if (标签物体.搜索数2 > 标签物体.搜索间隔2)
+        if (游戏主属性.搜索数2 > 游戏主属性.搜索间隔2)
         {
-            标签物体.搜索数2 = 0;
+            游戏主属性.搜索数2 = 0;
         }
 
         // The list index becomes 序号, which breaks ties in draw order.
-        Data.序号 = 标签物体.单位集1.Count;
-        标签物体.单位集1.Add(gameObject);
+        Data.序号 = 游戏主属性.单位集1.Count;
+        游戏主属性.单位集1.Add(gameObject);
 
         //添加帧事件监听
         Data.Arm.AddDBEventListener("frameEvent", 自定义事件);

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Mine unit: charges for 攻击冷却上限 before it can fire, then waits armed and explodes once at every
-/// valid enemy within 1.5 times its trigger range.
+/// valid enemy within 1.5 times its 射程 (plus the enemy's width).
 /// </summary>
 public class AI_单位行为_土豆地雷 : MonoBehaviourPun
 {
@@ -312,7 +312,7 @@ public class AI_单位行为_土豆地雷 : MonoBehaviourPun
         }
         if (bo)
         {
-            // The blast reaches half as far again as the trigger. With range 1 and width 0.5, that
+            // The blast reaches 1.5 times 射程 plus the target's width. With range 1 and width 0.5, that
             // is under 2 units.
             if (Mathf.Abs(data.transform.position.x - transform.position.x) < 射程 * 1.5f + data.X体积) { } else { bo = false; };
         }

@@ -92,7 +92,8 @@ public class AI_单位行为_樱桃炸弹 : Photon.Pun.MonoBehaviourPun
         switch (eventObject.name)
         {
             case "ATTACK":
-                // Zeroing its own health here means 临界点 will switch to "death" on the next Update.
+                // Zeroing its own health marks the bomb as spent; 临界点 only switches to "death" if
+                // that clip is not already playing.
                 Data.生命值 = 0;
                 if (攻击音效.Count > 0)
                 {
